@@ -967,7 +967,7 @@ namespace Evraro.ProjectManage
             info.WorkingDirectory = _rootFolder;
             info.Verb = u.eg(333658120);
 
-            Process.Start(info);
+            System.Diagnostics.Process.Start(info);
         }
 
         /// <summary>

@@ -1,0 +1,59 @@
+using System.Text;
+using Evraro.Tools;
+using Xunit;
+
+namespace Evraro.Tests
+{
+    public class EncryptionTests
+    {
+        [Fact]
+        public void RsaRoundTripsWithAGeneratedKeyAndRefusesAnotherPair()
+        {
+            string key = Encryption.GetRSAKey(true);
+            string cipher = Encryption.RSAEncrypt("快讯 news", key);
+            Assert.NotEqual("快讯 news", cipher);
+            Assert.Equal("快讯 news", Encryption.RSADecrypt(cipher, key));
+
+            // GetRSAKey makes a new pair each call: another pair's key cannot decrypt it, and
+            // text that is no ciphertext comes back unchanged.
+            Assert.NotEqual("快讯 news", Encryption.RSADecrypt(cipher, Encryption.GetRSAKey(true)));
+            Assert.Equal("not base64!", Encryption.RSADecrypt("not base64!", key));
+            Assert.DoesNotContain("<D>", Encryption.GetRSAKey(false));
+        }
+
+        [Fact]
+        public void DesRoundTripsAndAWrongKeyGivesTheCipherBack()
+        {
+            string cipher = Encryption.DESEncrypt("财经日历", "k1");
+            Assert.NotEqual("财经日历", cipher);
+            Assert.Equal("财经日历", Encryption.DESDecrypt(cipher, "k1"));
+            Assert.Equal(cipher, Encryption.DESDecrypt(cipher, "other"));
+            Assert.Equal("not base64!", Encryption.DESDecrypt("not base64!", "k1"));
+        }
+
+        [Fact]
+        public void GZipAndDeflateRoundTrip()
+        {
+            byte[] data = Encoding.UTF8.GetBytes(new string('a', 1000) + "快讯");
+            byte[] zipped = Encryption.ZipCompress(data);
+            Assert.True(zipped.Length < data.Length);
+            Assert.Equal(data, Encryption.ZipDecompress(zipped));
+
+            byte[] deflated = Encryption.Compress(data);
+            byte[] inflated = Encryption.Decompress(deflated);
+            // Decompress hands back its whole fixed buffer, zero-filled past the data.
+            Assert.Equal(16 * 1024 + 256, inflated.Length);
+            Assert.Equal(data, inflated.Take(data.Length));
+        }
+    }
+
+    static class ArrayExtensions
+    {
+        public static byte[] Take(this byte[] data, int count)
+        {
+            byte[] result = new byte[count];
+            System.Array.Copy(data, result, count);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.ComponentModel;
+using Evraro.Tools;
+using Xunit;
+
+namespace Evraro.Tests
+{
+    public class HelperTests
+    {
+        enum Market
+        {
+            [Description("黄金")]
+            Gold = 2,
+            Oil = 1
+        }
+
+        [Fact]
+        public void GetEnumDescListsEveryValueWithItsDescription()
+        {
+            var list = Helper.GetEnumDesc<Market>();
+            Assert.Equal(new[] { Market.Oil, Market.Gold }, list.Keys);
+            Assert.Equal("黄金", list[Market.Gold]);
+            Assert.Equal(string.Empty, list[Market.Oil]);
+        }
+
+        [Fact]
+        public void GetChineseSpellGivesInitialsUnderTheChineseCodePage()
+        {
+            Assert.Equal(936, System.Text.Encoding.Default.CodePage);
+            Assert.Equal("CJRL", Helper.GetChineseSpell("财经日历"));
+            Assert.Equal("A1x", Helper.GetChineseSpell("安1x"));
+        }
+
+        [Fact]
+        public void TimestampsRoundTripInSeconds()
+        {
+            DateTime time = new DateTime(2026, 12, 14, 8, 30, 15);
+            string stamp = Helper.GetTimestamp(time);
+            Assert.Equal(time, Helper.TimestampToDateTime(stamp));
+            Assert.Equal(new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(60), Helper.TimestampToDateTime("60"));
+        }
+    }
+}
