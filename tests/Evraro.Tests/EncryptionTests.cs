@@ -43,16 +43,16 @@ namespace Evraro.Tests
             byte[] inflated = Encryption.Decompress(deflated);
             // Decompress hands back its whole fixed buffer, zero-filled past the data.
             Assert.Equal(16 * 1024 + 256, inflated.Length);
-            Assert.Equal(data, inflated.Take(data.Length));
+            Assert.Equal(data, inflated.Skip(0, data.Length));
         }
     }
 
     static class ArrayExtensions
     {
-        public static byte[] Take(this byte[] data, int count)
+        public static byte[] Skip(this byte[] data, int offset, int count)
         {
             byte[] result = new byte[count];
-            System.Array.Copy(data, result, count);
+            System.Array.Copy(data, offset, result, 0, count);
             return result;
         }
     }

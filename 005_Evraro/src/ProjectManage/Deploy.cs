@@ -93,7 +93,7 @@ namespace Evraro.ProjectManage
             w.Write(0);                 // 文件大小
             w.Write(iconIndex);
             w.Write(1);                 // SW_SHOWNORMAL
-            w.Write(new byte[10]);      // 热键及保留
+            w.Write(new byte[12]);      // 热键及保留
 
             byte[] basePath = Encoding.Default.GetBytes(fileName + "\0");
             const int headerSize = 0x1C, volumeIdSize = 0x11;
