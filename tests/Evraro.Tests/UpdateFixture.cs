@@ -1,0 +1,65 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+
+namespace Evraro.Tests
+{
+    /// <summary>
+    /// A product folder served by the stand-in update server, and Client's jobs each run in an
+    /// AppDomain of its own, since Client keeps all its state in statics.
+    /// </summary>
+    public sealed class UpdateFixture : IDisposable
+    {
+        public const string Key = "Valvoro";
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "upd" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder;
+        public readonly UpdateServer.Server Server;
+
+        public UpdateFixture()
+        {
+            Folder = Path.Combine(Root, Key);
+            Directory.CreateDirectory(Path.Combine(Folder, "data"));
+            File.WriteAllText(Path.Combine(Folder, "App.exe"), "main build");
+            File.WriteAllText(Path.Combine(Folder, "data", "cfg.txt"), "config");
+            File.WriteAllText(Path.Combine(Folder, "4.0333658076"), "main build for 4.0");
+            string image;
+            using (Bitmap bitmap = new Bitmap(3, 2))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                bitmap.Save(ms, ImageFormat.Png);
+                image = Convert.ToBase64String(ms.ToArray());
+            }
+            File.WriteAllText(Folder + ".xml", "<Product MainFile=\"\\App.exe\" CompanyName=\"Co\" HomeUrl=\"http://home.example\" IconPath=\"\" ProductName=\"快讯通\" Version=\"1.0.0\" DefaultInstallPath=\"Valvoro\" Exclude=\"\" InstallImage=\"" + image + "\" UnInstallImage=\"\" UpdateDesc=\"修复若干问题\" />");
+            Server = new UpdateServer.Server(Folder, 0);
+            Server.Start();
+        }
+
+        public string NewFolder()
+        {
+            string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// Runs job in a new AppDomain with the server's port and the named values as its data.
+        /// </summary>
+        public void Isolated(CrossAppDomainDelegate job, params object[] data)
+        {
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain domain = AppDomain.CreateDomain("client" + Guid.NewGuid().ToString("N"), null, setup);
+            domain.SetData("port", Server.EndPoint.Port);
+            for (int i = 0; i + 1 < data.Length; i += 2) domain.SetData((string)data[i], data[i + 1]);
+            domain.DoCallBack(job);
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+            try { Directory.Delete(Root, true); }
+            catch (IOException) { }
+        }
+    }
+}
