@@ -29,4 +29,16 @@ namespace Evraro.Windows.Forms
             this.Type = type;
         }
     }
+
+    /// <summary>
+    /// Raised with the toolbar item that was clicked.
+    /// </summary>
+    public delegate void ToolItemClickEventHandler(ToolItem item);
+
+    public enum ToolItemType
+    {
+        Button,
+        RadioButton,
+        Label
+    }
 }
