@@ -74,8 +74,8 @@ namespace Insert
             checkBox2.Text = "不添加" + Client.InstallInfo.ProductName;
             linkAgreement.Left = checkBox2.Left + checkBox2.Width;
 
-            Client.ProgressChanged += (s, e) => this.Invalidate();
-            Client.SynchroFulfill += (s, e) => this.Invalidate();
+            Client.ProgressChanged += OnProgressChanged;
+            Client.SynchroFulfill += OnDeployProcessExited;
 
             // An earlier install is reused. For "D:\App\x_卸载.exe", the default folder becomes
             // "D:\App".

@@ -48,7 +48,7 @@ namespace Insert
             Image ret = Evraro.ProjectManage.Client.UnInstallImage;
             // Falls back to the built-in animation when the client supplies no image.
             if (ret is null)
-                ret = Resources.正在工作;
+                ret = Properties.Resources.正在工作;
             main = new AnimateImage(ret);
             main.OnFrameChanged += Main_OnFrameChanged;
 
