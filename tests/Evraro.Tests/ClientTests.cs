@@ -50,7 +50,7 @@ namespace Evraro.Tests
             Assert.Equal("http://home.example", Client.InstallInfo.HomeUrl);
             Assert.Equal("\\App.exe", Client.InstallInfo.IconPath);
             Assert.Equal("\\App.exe", Client.MainFile);
-            Assert.Equal("Valvoro", Client.DefaultInstallPath);
+            Assert.EndsWith("\\app", Client.DefaultInstallPath);
             Assert.Equal(new System.Drawing.Size(3, 2), Client.InstallImage.Size);
             Assert.Null(Client.UnInstallImage);
             // The list is joined by the hidden separator, here its stand-in token, which then

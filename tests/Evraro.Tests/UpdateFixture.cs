@@ -16,7 +16,15 @@ namespace Evraro.Tests
         public readonly string Folder;
         public readonly UpdateServer.Server Server;
 
-        public UpdateFixture()
+        public UpdateFixture() : this(0)
+        {
+        }
+
+        /// <summary>
+        /// The product installs by default into Root\app (written the way the description names
+        /// a folder, without the drive).
+        /// </summary>
+        internal UpdateFixture(int port)
         {
             Folder = Path.Combine(Root, Key);
             Directory.CreateDirectory(Path.Combine(Folder, "data"));
@@ -30,9 +38,14 @@ namespace Evraro.Tests
                 bitmap.Save(ms, ImageFormat.Png);
                 image = Convert.ToBase64String(ms.ToArray());
             }
-            File.WriteAllText(Folder + ".xml", "<Product MainFile=\"\\App.exe\" CompanyName=\"Co\" HomeUrl=\"http://home.example\" IconPath=\"\" ProductName=\"快讯通\" Version=\"1.0.0\" DefaultInstallPath=\"Valvoro\" Exclude=\"\" InstallImage=\"" + image + "\" UnInstallImage=\"\" UpdateDesc=\"修复若干问题\" />");
-            Server = new UpdateServer.Server(Folder, 0);
+            File.WriteAllText(Folder + ".xml", "<Product MainFile=\"\\App.exe\" CompanyName=\"Co\" HomeUrl=\"http://home.example\" IconPath=\"\" ProductName=\"快讯通\" Version=\"1.0.0\" DefaultInstallPath=\"" + InstallPath + "\" Exclude=\"\" InstallImage=\"" + image + "\" UnInstallImage=\"\" UpdateDesc=\"修复若干问题\" />");
+            Server = new UpdateServer.Server(Folder, port);
             Server.Start();
+        }
+
+        public string InstallPath
+        {
+            get { return Path.Combine(Root, "app").TrimStart('/').Replace('/', '\\'); }
         }
 
         public string NewFolder()
