@@ -24,10 +24,12 @@ namespace Evraro.Tests
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arg);
             info.UseShellExecute = false;
             info.WorkingDirectory = Path.GetDirectoryName(exe);
+            // Its window is the first shown top-level window that was not there before.
+            string[] before = Windows();
             App = Process.Start(info);
             for (int i = 0; i < 600 && !App.HasExited; i++)
             {
-                string id = Xdo("search --maxdepth 1 --onlyvisible --name .").Split('\n')[0].Trim();
+                string id = Array.Find(Windows(), w => Array.IndexOf(before, w) < 0) ?? "";
                 if (id.Length > 0)
                 {
                     string shell = Xdo("getwindowgeometry --shell " + id);
@@ -42,12 +44,19 @@ namespace Evraro.Tests
             throw new TimeoutException("no window");
         }
 
+        public static string[] Windows()
+        {
+            return Xdo("search --maxdepth 1 --onlyvisible --name .").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         public static string Xdo(string args)
         {
             ProcessStartInfo info = new ProcessStartInfo("xdotool", args);
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             info.RedirectStandardError = true;
+            info.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            info.EnvironmentVariables["LC_ALL"] = "C.UTF-8";
             using (Process p = Process.Start(info))
             {
                 string output = p.StandardOutput.ReadToEnd();
