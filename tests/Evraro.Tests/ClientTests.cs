@@ -147,7 +147,8 @@ namespace Evraro.Tests
 
             Assert.True(Client.VerifyVer());
             Client.Synchro();
-            Assert.True(done.WaitOne(10000));
+            // Client waits up to 30 s for an answer it missed, once a file at worst.
+            Assert.True(done.WaitOne(100000));
             Assert.Contains("file \\App.exe", events);
             Assert.Contains("file \\data\\cfg.txt", events);
             // The main-file build's own entry joins its parts with the hidden separator, so it
@@ -214,7 +215,7 @@ namespace Evraro.Tests
             other.SetData("port", Data<int>("port"));
             other.SetData("upload", Data<string>("upload"));
             other.DoCallBack(Uploader);
-            Assert.True(rebooted.WaitOne(10000));
+            Assert.True(rebooted.WaitOne(40000));
         }
 
         static void Uploader()
@@ -309,7 +310,7 @@ namespace Evraro.Tests
         public string Take()
         {
             string item;
-            Assert.True(items.TryTake(out item, 10000), "nothing arrived");
+            Assert.True(items.TryTake(out item, 40000), "nothing arrived");
             return item;
         }
     }

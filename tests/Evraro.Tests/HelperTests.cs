@@ -41,3 +41,18 @@ namespace Evraro.Tests
         }
     }
 }
+
+namespace Evraro.Tests
+{
+    public class MessageBoxTimeoutTests
+    {
+        [Fact]
+        public void TheBoxClosesItselfAndDoesNotAnswerNo()
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            var answer = MessageBoxTimeout.Show(500, "初始化产品信息时发生异常，是否尝试重新连接？", "连接失败", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
+            Assert.NotEqual(System.Windows.Forms.DialogResult.No, answer);
+            Assert.InRange(watch.ElapsedMilliseconds, 400, 10000);
+        }
+    }
+}

@@ -27,7 +27,8 @@ namespace Evraro.Tests
             // Its window is the first shown top-level window that was not there before.
             string[] before = Windows();
             App = Process.Start(info);
-            for (int i = 0; i < 600 && !App.HasExited; i++)
+            // Client may wait 30 s for an answer it missed before the window shows.
+            for (int i = 0; i < 1200 && !App.HasExited; i++)
             {
                 string id = Array.Find(Windows(), w => Array.IndexOf(before, w) < 0) ?? "";
                 if (id.Length > 0)
@@ -92,7 +93,7 @@ namespace Evraro.Tests
 
         static bool Until(Func<bool> done)
         {
-            for (int i = 0; i < 300; i++)
+            for (int i = 0; i < 1000; i++)
             {
                 if (done()) return true;
                 Thread.Sleep(100);

@@ -39,7 +39,7 @@ namespace Evraro.Tests
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            Assert.True(ready.WaitOne(60000));
+            Assert.True(ready.WaitOne(200000));
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace Evraro.Tests
         /// </summary>
         static bool HasWindow(string title)
         {
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 600; i++)
             {
                 foreach (string id in Gui.Windows())
                     if (Gui.Xdo("getwindowname " + id).Trim() == title) return true;

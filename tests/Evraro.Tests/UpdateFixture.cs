@@ -65,7 +65,24 @@ namespace Evraro.Tests
             AppDomain domain = AppDomain.CreateDomain("client" + Guid.NewGuid().ToString("N"), null, setup);
             domain.SetData("port", Server.EndPoint.Port);
             for (int i = 0; i + 1 < data.Length; i += 2) domain.SetData((string)data[i], data[i + 1]);
-            domain.DoCallBack(job);
+            domain.SetData("job", job);
+            domain.DoCallBack(RunJob);
+        }
+
+        /// <summary>
+        /// Runs the job in its domain; a failure comes back as plain text, since the assertions'
+        /// own exceptions do not cross domains.
+        /// </summary>
+        static void RunJob()
+        {
+            try
+            {
+                ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("job"))();
+            }
+            catch (Exception e)
+            {
+                throw new Exception(e.ToString());
+            }
         }
 
         public void Dispose()

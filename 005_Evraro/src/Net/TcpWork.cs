@@ -107,12 +107,14 @@ namespace Ax.Net
                 _socket = socket;
                 State = SocketState.Connect;
             }
+            // The connect is reported before the reader starts, so a line that drops at once is
+            // reported after it.
+            if (reconnect) _owner.OnReconnected(this);
+            else _owner.OnConnectChanged(this, SocketState.Connect);
+
             _reader = new Thread(ReadLoop);
             _reader.IsBackground = true;
             _reader.Start(socket);
-
-            if (reconnect) _owner.OnReconnected(this);
-            else _owner.OnConnectChanged(this, SocketState.Connect);
             return true;
         }
 

@@ -594,7 +594,7 @@ namespace Evraro.ProjectManage
                 }
             }
 
-            if (!_disposing) return;
+            if (!_disposing || _client == null) return;
 
             _client.Close(true);
         }
