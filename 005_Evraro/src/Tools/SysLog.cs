@@ -10,7 +10,7 @@ namespace Evraro.Tools
     {
         private static readonly object _lock = new object();
 
-        public static string LogFile
+        private static string LogFile
         {
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SysLog.log"); }
         }
