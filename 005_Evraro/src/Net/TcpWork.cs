@@ -89,7 +89,7 @@ namespace Ax.Net
                 }
                 catch
                 {
-                    socket.Close();
+                    if (socket != null) socket.Close();
                     socket = null;
                 }
             }
