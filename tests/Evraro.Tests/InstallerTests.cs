@@ -192,12 +192,14 @@ namespace Evraro.Tests
                 InstallInfo info = new InstallInfo(UpdateFixture.Key);
                 info.Version = "1.0.0";
                 Deploy.RegionProduct(info);
+                Deploy.CreateLink(Path.Combine(app, "Insert.exe"), null, null, 0, "/快讯通/快讯通", Desktop);
 
                 using (Gui updater = new Gui(Path.Combine(app, "Insert.exe"), "/u"))
                 {
                     updater.Click(44, 127);
                     updater.Click(330, 195);
                     Assert.True(Until(() => Directory.GetFiles(app).Length == 0));
+                    Assert.True(Until(() => !File.Exists(Desktop) && !Directory.Exists("/快讯通")));
                 }
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Uninstall))
                     Assert.Null(key);
