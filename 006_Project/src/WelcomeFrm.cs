@@ -7,7 +7,7 @@ namespace Project
 {
     /// <summary>
     /// The splash the main window shows from its own thread while it starts: it shows the
-    /// update's progress and closes once the main window has entered.
+    /// update's progress and closes once the main window has entered, or has gone.
     /// </summary>
     public class WelcomeFrm : Form
     {
@@ -43,7 +43,7 @@ namespace Project
 
         private void OnTick(object sender, EventArgs e)
         {
-            if (mainForm.isEnter)
+            if (mainForm.isEnter || mainForm.IsDisposed)
             {
                 timer.Stop();
                 Close();
