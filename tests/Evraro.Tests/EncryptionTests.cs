@@ -39,11 +39,7 @@ namespace Evraro.Tests
             Assert.True(zipped.Length < data.Length);
             Assert.Equal(data, Encryption.ZipDecompress(zipped));
 
-            byte[] deflated = Encryption.Compress(data);
-            byte[] inflated = Encryption.Decompress(deflated);
-            // Decompress hands back its whole fixed buffer, zero-filled past the data.
-            Assert.Equal(16 * 1024 + 256, inflated.Length);
-            Assert.Equal(data, inflated.Skip(0, data.Length));
+            Assert.Equal(data, Encryption.Decompress(Encryption.Compress(data)));
         }
     }
 

@@ -403,6 +403,7 @@ namespace Evraro.Tools
             var decompressedBytes = new byte[MaxBuffLen];
             int gotLen = compressedzipStream.Read(decompressedBytes, 0, MaxBuffLen);
             compressedzipStream.Close();
+            Array.Resize(ref decompressedBytes, gotLen);
             return decompressedBytes;
         }
 
