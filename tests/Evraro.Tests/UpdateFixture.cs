@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using Microsoft.Win32;
 
 namespace Evraro.Tests
 {
@@ -15,6 +18,11 @@ namespace Evraro.Tests
         public readonly string Root = Path.Combine(Path.GetTempPath(), "upd" + Guid.NewGuid().ToString("N"));
         public readonly string Folder;
         public readonly UpdateServer.Server Server;
+        /// <summary>
+        /// The user's keys that the programs under test write (the news client's settings, the
+        /// product's Uninstall entry) with their values, or null for no key, put back on Dispose.
+        /// </summary>
+        readonly Dictionary<string, Dictionary<string, object>> userKeys = new Dictionary<string, Dictionary<string, object>>();
 
         public UpdateFixture() : this(0)
         {
@@ -26,6 +34,9 @@ namespace Evraro.Tests
         /// </summary>
         internal UpdateFixture(int port)
         {
+            foreach (string path in new[] { "Software\\App\\" + Key, "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\" + Key })
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
+                    userKeys[path] = key == null ? null : key.GetValueNames().ToDictionary(name => name, name => key.GetValue(name));
             Folder = Path.Combine(Root, Key);
             Directory.CreateDirectory(Path.Combine(Folder, "data"));
             File.WriteAllText(Path.Combine(Folder, "App.exe"), "main build");
@@ -88,6 +99,13 @@ namespace Evraro.Tests
         public void Dispose()
         {
             Server.Stop();
+            foreach (KeyValuePair<string, Dictionary<string, object>> saved in userKeys)
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(saved.Key, false);
+                if (saved.Value != null)
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(saved.Key))
+                        foreach (KeyValuePair<string, object> value in saved.Value) key.SetValue(value.Key, value.Value);
+            }
             try { Directory.Delete(Root, true); }
             catch (IOException) { }
         }
