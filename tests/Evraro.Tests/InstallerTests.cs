@@ -156,14 +156,14 @@ namespace Evraro.Tests
                 string folder = fixture.NewFolder() + "/chosen";
                 setup.Click(507, 410);
                 setup.Type(243, 321, "abc");
-                setup.Click(431, 402);
+                setup.Click(529, 402);
                 // The refusal's message box, over the wizard.
                 Thread.Sleep(1500);
                 setup.Click(295, 219);
                 Assert.False(Directory.Exists("abc333657602"));
 
                 setup.Type(243, 321, folder.Replace('/', '\\'));
-                setup.Click(431, 402);
+                setup.Click(529, 402);
                 AssertInstalled(folder);
             }
         }

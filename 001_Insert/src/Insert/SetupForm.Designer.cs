@@ -212,7 +212,7 @@ namespace Insert
             this.btnOk.TabIndex = 17;
             this.btnOk.Txt = "开始安装";
             this.btnOk.Types = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-            this.btnOk.Click += new System.EventHandler(this.OnNextClicked);
+            this.btnOk.Click += new System.EventHandler(this.OnOkClicked);
             // 
             // btnChoose
             // 
@@ -231,7 +231,7 @@ namespace Insert
             this.btnChoose.TabIndex = 16;
             this.btnChoose.Txt = "重新选择";
             this.btnChoose.Types = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            this.btnChoose.Click += new System.EventHandler(this.OnOkClicked);
+            this.btnChoose.Click += new System.EventHandler(this.OnNextClicked);
             // 
             // textBoxInstallPath
             // 
@@ -257,7 +257,7 @@ namespace Insert
             this.radioAddHistory.Name = "checkBoxAddToDesktop";
             this.radioAddHistory.Size = new System.Drawing.Size(111, 21);
             this.radioAddHistory.TabIndex = 4;
-            this.radioAddHistory.Text = "创建桌面快捷方式";
+            this.radioAddHistory.Text = "将此方法添加到历史";
             this.radioAddHistory.UseVisualStyleBackColor = true;
             // 
             // checkBoxAddToDesktop
@@ -271,7 +271,7 @@ namespace Insert
             this.checkBoxAddToDesktop.Name = "radioAddHistory";
             this.checkBoxAddToDesktop.Size = new System.Drawing.Size(123, 21);
             this.checkBoxAddToDesktop.TabIndex = 4;
-            this.checkBoxAddToDesktop.Text = "将此方法添加到历史";
+            this.checkBoxAddToDesktop.Text = "创建桌面快捷方式";
             this.checkBoxAddToDesktop.UseVisualStyleBackColor = true;
             // 
             // label1
