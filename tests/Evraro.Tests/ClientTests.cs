@@ -109,6 +109,13 @@ namespace Evraro.Tests
         public void VerifyVerFindsNewerFilesAndNothingOnceTheyAreThere()
         {
             fixture.Isolated(VerifyVer, "target", fixture.NewFolder(), "product", fixture.Folder);
+
+            // With no main-file build on the server the changed files are still found.
+            using (UpdateFixture own = new UpdateFixture())
+            {
+                File.Delete(Path.Combine(own.Folder, "4.0333658076"));
+                own.Isolated(VerifyVer, "target", own.NewFolder(), "product", own.Folder);
+            }
         }
 
         static void VerifyVer()
@@ -178,7 +185,7 @@ namespace Evraro.Tests
         }
 
         [Fact]
-        public void AFileTheServerLacksIsNotDownloaded()
+        public void DownFileFetchesAFileButNotOneTheServerLacks()
         {
             fixture.Isolated(MissingFile);
         }
@@ -187,6 +194,17 @@ namespace Evraro.Tests
         {
             Assert.True(Client.Init(UpdateFixture.Key, Servers()));
             Assert.False(Client.DownFile("missing.txt"));
+
+            string file = System.Windows.Forms.Application.StartupPath + "\\App.exe";
+            try
+            {
+                Assert.True(Client.DownFile("App.exe"));
+                Assert.Equal("main build", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

@@ -19,6 +19,9 @@ namespace Evraro.Tests
             Assert.NotEqual("快讯 news", Encryption.RSADecrypt(cipher, Encryption.GetRSAKey(true)));
             Assert.Equal("not base64!", Encryption.RSADecrypt("not base64!", key));
             Assert.DoesNotContain("<D>", Encryption.GetRSAKey(false));
+
+            // A key that does not load gives no ciphertext, not the plain text.
+            Assert.Null(Encryption.RSAEncrypt("快讯 news", "<RSAKeyValue/>"));
         }
 
         [Fact]
@@ -29,6 +32,7 @@ namespace Evraro.Tests
             Assert.Equal("财经日历", Encryption.DESDecrypt(cipher, "k1"));
             Assert.Equal(cipher, Encryption.DESDecrypt(cipher, "other"));
             Assert.Equal("not base64!", Encryption.DESDecrypt("not base64!", "k1"));
+            Assert.Equal("财经日历", Encryption.DESDecrypt(Encryption.DESEncrypt("财经日历", "密钥"), "密钥"));
         }
 
         [Fact]
@@ -40,6 +44,9 @@ namespace Evraro.Tests
             Assert.Equal(data, Encryption.ZipDecompress(zipped));
 
             Assert.Equal(data, Encryption.Decompress(Encryption.Compress(data)));
+            byte[] large = new byte[100000];
+            new System.Random(7).NextBytes(large);
+            Assert.Equal(large, Encryption.Decompress(Encryption.Compress(large)));
         }
     }
 

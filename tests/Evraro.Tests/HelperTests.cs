@@ -29,6 +29,7 @@ namespace Evraro.Tests
             Assert.Equal(936, System.Text.Encoding.Default.CodePage);
             Assert.Equal("CJRL", Helper.GetChineseSpell("财经日历"));
             Assert.Equal("A1x", Helper.GetChineseSpell("安1x"));
+            Assert.Equal("CJ，RL", Helper.GetChineseSpell("财经，日历"));
         }
 
         [Fact]
@@ -37,6 +38,7 @@ namespace Evraro.Tests
             DateTime time = new DateTime(2026, 12, 14, 8, 30, 15);
             string stamp = Helper.GetTimestamp(time);
             Assert.Equal(time, Helper.TimestampToDateTime(stamp));
+            Assert.Equal(time, Helper.TimestampToDateTime(Helper.GetTimestamp(time.AddMilliseconds(250))));
             Assert.Equal(new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(60), Helper.TimestampToDateTime("60"));
         }
     }

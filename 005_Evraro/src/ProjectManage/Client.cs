@@ -34,6 +34,7 @@ namespace Evraro.ProjectManage
 
         private static object _revBody;
         private static bool _timerEnabled;
+        private static int _waitCount;
         private static bool _getDebug;
         private static bool _autoClose;
 
@@ -326,7 +327,7 @@ namespace Evraro.ProjectManage
             {
                 case 0:
                     _timerEnabled = true;
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(_closeWaitOne));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(_closeWaitOne), ++_waitCount);
                     _mre.WaitOne();
                     _mre.Reset();
                     break;
@@ -350,7 +351,7 @@ namespace Evraro.ProjectManage
         {
             Thread.Sleep(30000);
 
-            if (!_timerEnabled) return;
+            if (!_timerEnabled || (int)state != _waitCount) return;
 
             SyncSignal(1);
         }
@@ -388,14 +389,14 @@ namespace Evraro.ProjectManage
             if (image.Length > 0)
             {
                 MemoryStream image_stream = new MemoryStream(Convert.FromBase64String(image));
-                SetInstallImage(new Bitmap(image_stream));
+                using (Bitmap bitmap = new Bitmap(image_stream)) SetInstallImage(new Bitmap(bitmap));
                 image_stream.Dispose();
             }
             image = root.Attributes["UnInstallImage"].Value;
             if (image.Length > 0)
             {
                 MemoryStream image_stream = new MemoryStream(Convert.FromBase64String(image));
-                SetUnInstallImage(new Bitmap(image_stream));
+                using (Bitmap bitmap = new Bitmap(image_stream)) SetUnInstallImage(new Bitmap(bitmap));
                 image_stream.Dispose();
             }
         }
@@ -564,7 +565,7 @@ namespace Evraro.ProjectManage
             try
             {
                 File.WriteAllBytes(Application.StartupPath + '\\' + file, Encryption.ZipDecompress(buf));
-                new FileInfo(Application.StartupPath + '\\' + file).LastWriteTime = DateTime.Parse(file);
+                new FileInfo(Application.StartupPath + '\\' + file).LastWriteTime = DateTime.Now;
             }
             catch { return false; }
             return true;
@@ -897,13 +898,13 @@ namespace Evraro.ProjectManage
                 versions.RemoveAt(i);
             }
 
-            while (!keyVals.ContainsKey(InstallInfo.NetVer))
+            while (keyVals.Count > 0 && !keyVals.ContainsKey(InstallInfo.NetVer))
             {
                 InstallInfo.NetVer = InstallInfo.NetVer - 0.5F; //对通讯录增量的特殊处理
                 if (InstallInfo.NetVer < 1F) return false;
             }
 
-            if (new FileInfo(TargetFolder + MainFile).LastWriteTime < DateTime.Parse(keyVals[InstallInfo.NetVer]))
+            if (keyVals.Count > 0 && new FileInfo(TargetFolder + MainFile).LastWriteTime < DateTime.Parse(keyVals[InstallInfo.NetVer]))
                 versions.Add(InstallInfo.NetVer.ToString(u.eg(333658190)) + u.eg(333658180) + keyVals[InstallInfo.NetVer]);
 
             if (versions.Count == 0) return false;

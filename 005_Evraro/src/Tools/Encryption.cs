@@ -43,7 +43,7 @@ namespace Evraro.Tools
             }
             catch
             {
-                return plaintext;
+                return null;
             }
         }
 
@@ -136,7 +136,7 @@ namespace Evraro.Tools
             }
             catch
             {
-                return sourceText;
+                return null;
             }
         }
 
@@ -163,7 +163,7 @@ namespace Evraro.Tools
                     byte[] rgbHash = Convert.FromBase64String(signText);
                     using (SHA1Managed hash2 = new SHA1Managed())
                     {
-                        success = rsaDeformatter.VerifySignature(hash2.ComputeHash(System.Text.Encoding.ASCII.GetBytes(sourceText)), rgbHash);
+                        success = rsaDeformatter.VerifySignature(hash2.ComputeHash(Encoding.Default.GetBytes(sourceText)), rgbHash);
                         hash2.Clear();
                     }
                     rsaDeformatter = null;
@@ -219,6 +219,7 @@ namespace Evraro.Tools
                 using (MemoryStream ms = new MemoryStream())
                 {
                     byte[] byKey = Encoding.UTF8.GetBytes(encrKey.Substring(0, 8));
+                    Array.Resize(ref byKey, 8);
                     using (CryptoStream cs = new CryptoStream(ms, desp.CreateEncryptor(byKey, keyIV), CryptoStreamMode.Write))
                     {
                         cs.Write(plainBytes, 0, plainBytes.Length);
@@ -280,6 +281,7 @@ namespace Evraro.Tools
                 using (MemoryStream ms = new MemoryStream())
                 {
                     byte[] byKey = Encoding.UTF8.GetBytes(decrKey.Substring(0, 8));
+                    Array.Resize(ref byKey, 8);
 
                     try
                     {
@@ -401,7 +403,12 @@ namespace Evraro.Tools
             //解压
             int MaxBuffLen = 16 * 1024 + 256;
             var decompressedBytes = new byte[MaxBuffLen];
-            int gotLen = compressedzipStream.Read(decompressedBytes, 0, MaxBuffLen);
+            int gotLen = 0, read;
+            while ((read = compressedzipStream.Read(decompressedBytes, gotLen, decompressedBytes.Length - gotLen)) > 0)
+            {
+                gotLen += read;
+                if (gotLen == decompressedBytes.Length) Array.Resize(ref decompressedBytes, gotLen * 2);
+            }
             compressedzipStream.Close();
             Array.Resize(ref decompressedBytes, gotLen);
             return decompressedBytes;

@@ -98,7 +98,7 @@ namespace Evraro.Tools
                         return Encoding.Default.GetString(new byte[] { (byte)(65 + i) });
                     }
                 }
-                return "GB2312编码字母库未知字母或者字母库错误";
+                return strText;
             }
             //非汉字
             else
@@ -180,7 +180,7 @@ namespace Evraro.Tools
             string[] dataArray = dateString.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int month = 0;
 
-            switch (dataArray[1].ToLower())
+            switch (dataArray[2].ToLower())
             {
                 case "jan":
                     month = 1;
@@ -223,7 +223,7 @@ namespace Evraro.Tools
                     break;
             }
 
-            networkTime = new DateTime(int.Parse(dataArray[2]), month, int.Parse(dataArray[0]));
+            networkTime = new DateTime(int.Parse(dataArray[3]), month, int.Parse(dataArray[1]));
 
             return true;
         }
@@ -238,7 +238,7 @@ namespace Evraro.Tools
             //先取得标准格式的系统时间(1970年1月1日0时)
             DateTime startTimespan = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
 
-            string timeStamp = (time - startTimespan).TotalSeconds.ToString();
+            string timeStamp = ((long)(time - startTimespan).TotalSeconds).ToString();
 
             return timeStamp;
         }

@@ -70,7 +70,7 @@ namespace Evraro.Tools
             start.Arguments = args;//相关参数
             try
             {
-                System.Diagnostics.Process.Start(start);//调用exe文件
+                using (System.Diagnostics.Process.Start(start)) { }//调用exe文件
             }
             catch (System.Exception ex)
             {
