@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -122,6 +123,11 @@ namespace Evraro.Tests
                 Assert.Equal("1.0.0", key.GetValue("DisplayVersion"));
                 Assert.Equal(folder.Replace('/', '\\') + "333657602\\App.exe_卸载.exe", key.GetValue("UninstallString"));
             }
+            // The start menu's uninstall link starts that uninstaller.
+            Assert.True(Until(() => File.Exists("/快讯通/卸载快讯通.lnk")));
+            byte[] link = File.ReadAllBytes("/快讯通/卸载快讯通.lnk");
+            byte[] target = System.Text.Encoding.Default.GetBytes(folder.Replace('/', '\\') + "333657602\\App.exe_卸载.exe\0");
+            Assert.Contains(target, Enumerable.Range(0, link.Length - target.Length).Select(i => link.Skip(i, target.Length)));
             DeleteLinks();
         }
 
@@ -225,6 +231,11 @@ namespace Evraro.Tests
             bar.Value = 150;
             bar.Maximum = 100;
             Assert.Equal(100, bar.Value);
+            bar.Minimum = 20;
+            Assert.Equal(20, bar.Minimum);
+            bar.Minimum = 150;
+            Assert.Equal(150, bar.Maximum);
+            Assert.Equal(150, bar.Value);
         }
 
         class Btn : Insert.BtnLabel

@@ -158,7 +158,8 @@ namespace Insert
                 catch
                 {
                 }
-                
+                process.Dispose();
+
                 try
                 {
                     // The bundled setup is deleted after it has run. A failed delete is ignored.
@@ -196,9 +197,9 @@ namespace Insert
             {
                 try
                 {
-                    RegistryKey key = Microsoft.Win32.Registry.CurrentUser
-                        .OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths", true);
-                    key.SetValue(id, Client.TargetFolder + fileName);        
+                    using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser
+                        .CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths"))
+                        key.SetValue(id, Client.TargetFolder + fileName);
                 }
                 catch { }
             }
@@ -211,7 +212,7 @@ namespace Insert
             string icon = install.IconPath;
             // The second link uses icon index 1 and a description. It is the Start menu uninstall
             // entry "卸载<Product>".
-            Deploy.CreateLink(Client.TargetFolder + fileName, description, icon, 1
+            Deploy.CreateLink(install.UninstallPath, description, icon, 1
                     , Environment.GetFolderPath(Environment.SpecialFolder.StartMenu)
                 + @"\" + install.ProductName + @"\卸载" + install.ProductName
                 );

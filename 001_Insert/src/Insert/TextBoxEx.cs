@@ -44,10 +44,10 @@ namespace Insert
         {
             //控件的text非常简易，就没有弄很复杂的属性处理
             Size TextSize = TextRenderer.MeasureText(this.Text, this.Font);
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(TextColor), new Point((this.Width - TextSize.Width) / 2, (this.Height - TextSize.Height) / 2+100));
+            using (SolidBrush brush = new SolidBrush(TextColor)) e.Graphics.DrawString(this.Text, this.Font, brush, new Point((this.Width - TextSize.Width) / 2, (this.Height - TextSize.Height) / 2));
 
             // Width - 1 and Height - 1 keep the one-pixel outline inside the client area.
-            e.Graphics.DrawRectangle(new Pen(BorderColor), 0, 0, this.Width - 1, this.Height - 1);
+            using (Pen pen = new Pen(BorderColor)) e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
             base.OnPaint(e);
         }
 

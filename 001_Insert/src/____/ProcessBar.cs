@@ -35,6 +35,7 @@ namespace 控件重绘
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             this.Invalidate();
         }
 
@@ -57,7 +58,6 @@ namespace 控件重绘
                 this.DrawBorder(g);
 
             forebrush.Dispose();
-            g.Dispose();
         }
 
         /// <summary>
@@ -72,15 +72,15 @@ namespace 控件重绘
             }
             set
             {
-                //minimum ranges from 0 to Value and
-                //Maximum must be greater than Value
+                //minimum is at least 0, and a Minimum above
+                //Maximum raises Maximum to it
                 if (value < 0)
-                    minimum = 0;
+                    value = 0;
                 if (value > maximum)
                 {
-                    minimum = value;
-                    minimum = value;
+                    maximum = value;
                 }
+                minimum = value;
                 // Raising Minimum pulls Value up to it, so Value never sits below the range.
                 if (this.value < minimum)
                     this.value = minimum;
@@ -205,7 +205,7 @@ namespace 控件重绘
         private void DrawBorder(Graphics g)
         {
             int penWidth = (int)Pens.White.Width;
-            g.DrawRectangle(new Pen(BorderColor), 0, 0, this.Width - 1, this.Height - 1);
+            using (Pen pen = new Pen(BorderColor)) g.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
         }
 
         /// <summary> 
