@@ -441,12 +441,11 @@ namespace Evraro.Windows.Forms
                                                     {
                                                         if (item.Effect != null && item.Effect.Length > 0)
                                                         {
-                                                            // Only the first two characters pick the branch, so
-                                                            // Effect must have at least two characters here or
-                                                            // Substring throws. The bullish and bearish branches
-                                                            // always label the tag "金银", regardless of
-                                                            // ShowBullionEffect.
-                                                            switch (item.Effect.Substring(0, 2))
+                                                            // Only the first two characters pick the branch; a
+                                                            // one-character Effect goes to the default. The
+                                                            // bullish and bearish branches always label the tag
+                                                            // "金银", regardless of ShowBullionEffect.
+                                                            switch (item.Effect.Substring(0, Math.Min(2, item.Effect.Length)))
                                                             {
                                                                 case "利多":
                                                                     WriteEffect("利多", "金银", new Rectangle((int)irect.X + xOffset,
@@ -759,9 +758,9 @@ namespace Evraro.Windows.Forms
 
                                 foreach (CjInfo item in items)
                                 {
-                                    // The row height is measured at the events table width, Width2
-                                    // + 10, not at this table's event column width.
-                                    float h = g.MeasureString(item.Nfi, this.Font, Width2 + 10).Height + 14;
+                                    // The row height is measured at the width the event is drawn
+                                    // in, this table's event column plus 10.
+                                    float h = g.MeasureString(item.Nfi, this.Font, Width3 + 10).Height + 14;
 
                                     RectangleF r = new RectangleF(x, y, width, h);
 
@@ -1057,8 +1056,10 @@ namespace Evraro.Windows.Forms
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            // Moves the hover point back to the origin when the mouse leaves the control.
-            MousePoint = new Point(0, 0);
+            // Moves the hover point off the control when the mouse leaves it, and repaints without
+            // the hover highlight.
+            MousePoint = new Point(-1, -1);
+            Invalidate();
             base.OnMouseLeave(e);
         }
 

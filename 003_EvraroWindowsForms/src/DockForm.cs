@@ -18,13 +18,20 @@ namespace Evraro.Windows.Forms
         }
 
         /// <summary>
-        /// The filter is registered for the whole application, so every queued message passes
-        /// through PreFilterMessage.
+        /// The filter is registered for the whole application until the form is disposed, so every
+        /// queued message passes through PreFilterMessage.
         /// </summary>
         public DockForm()
         {
             System.Windows.Forms.Application.AddMessageFilter(this);
             this.mouseDock = -1;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The application-wide filter goes with the form.
+            if (disposing) System.Windows.Forms.Application.RemoveMessageFilter(this);
+            base.Dispose(disposing);
         }
 
         /// <summary>

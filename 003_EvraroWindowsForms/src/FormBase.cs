@@ -456,7 +456,7 @@ namespace Evraro.Windows.Forms
                 // 6.
                 this.LogoButton.Bounds = new Rectangle(logoX, this.BorderWidth + (int)((base.Padding.Top - this.BorderWidth - this.LogoButton.Image.Height) / 2f), this.LogoButton.Image.Width, this.LogoButton.Image.Height);
                 e.Graphics.DrawImage(this.LogoButton.Image, this.LogoButton.Bounds, new Rectangle(0, 0, LogoButton.Image.Width, LogoButton.Image.Height), GraphicsUnit.Pixel);
-                logoX = LogoButton.Image.Width + 3;
+                logoX += LogoButton.Image.Width + 3;
             }
             if (this.LogoButton.Text.Length > 0)
             {
@@ -484,6 +484,8 @@ namespace Evraro.Windows.Forms
         {
             // The border window belongs to this form and is disposed with it.
             this.borderForm.Dispose();
+            this.toolTip.Dispose();
+            this.strFormat.Dispose();
             base.Dispose(disposing);
         }
 
@@ -519,13 +521,12 @@ namespace Evraro.Windows.Forms
 
                 if (object.Equals(button, overButton))
                 {
-                    // The highlight is stretched to ButtonSize but sampled with the button image's
-                    // own size, so the two should match in size.
+                    // The whole highlight image is stretched to ButtonSize.
                     if (this.SelectButtonBack != null && button.Image != null)
-                        g.DrawImage(this.SelectButtonBack, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f),ButtonSize.Width,ButtonSize.Height), new Rectangle(0, 0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
+                        g.DrawImage(this.SelectButtonBack, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f),ButtonSize.Width,ButtonSize.Height), new Rectangle(0, 0, SelectButtonBack.Width, SelectButtonBack.Height), GraphicsUnit.Pixel);
                 }
                 if(button.Image!=null)
-                    g.DrawImage(button.Image, new RectangleF(button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f),ButtonSize.Width,ButtonSize.Height), new Rectangle(0, 0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
+                    g.DrawImage(button.Image, new RectangleF(button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f),button.Image.Width, button.Image.Height), new Rectangle(0, 0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
             }
 
             this.RightSpacer = btnLeft;

@@ -249,9 +249,8 @@ namespace Evraro.Windows.Forms
                         ids.Remove(info.ID);
                         foreach (InfoListViewItem item in Items)
                         {
-                            // The item search matches on ID alone, not Alias, so it removes the
-                            // first item with that ID even if it came from another alias.
-                            if (item.Info.ID == info.ID)
+                            // The item search matches on ID and Alias, as the ids are kept.
+                            if (item.Info.ID == info.ID && item.Info.Alias == info.Alias)
                             {
                                 Items.Remove(item);
                                 // The break is required: removing from Items while the foreach
@@ -362,9 +361,9 @@ namespace Evraro.Windows.Forms
             // to guess how many characters fit before measuring exactly.
             SizeF charSize = g.MeasureString("国", font, int.MaxValue, StringFormat.GenericDefault);
             // Two characters are taken off the estimate as a margin. With width 300 and a 15-pixel
-            // glyph this gives 18. If the width is under about three glyphs the value is zero or
-            // negative and the loop below never advances, so width must exceed that.
-            int countPerLine = (int)(width / charSize.Width) - 2;
+            // glyph this gives 18. A width under about three glyphs still takes one character per
+            // chunk, so the loop below always advances.
+            int countPerLine = Math.Max(1, (int)(width / charSize.Width) - 2);
             foreach (string line in lines)
             {
                 string lineTxt = line.Trim();

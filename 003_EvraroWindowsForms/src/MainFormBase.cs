@@ -201,11 +201,11 @@ namespace Evraro.Windows.Forms
                 if (object.Equals(button, SelectButton) || object.Equals(button, overButton))
                 {
                     if (SelectMenuBack != null)
-                        g.DrawImage(SelectMenuBack, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f), MenuButtonSize.Width, MenuButtonSize.Height), new Rectangle(0, 0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
+                        g.DrawImage(SelectMenuBack, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f), MenuButtonSize.Width, MenuButtonSize.Height), new Rectangle(0, 0, SelectMenuBack.Width, SelectMenuBack.Height), GraphicsUnit.Pixel);
                 }
                 // Unlike the caption buttons, menu buttons are drawn without a null check on
                 // Image, so every menu button needs an image.
-                g.DrawImage(button.Image, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f), MenuButtonSize.Width, MenuButtonSize.Height), new Rectangle(0,0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
+                g.DrawImage(button.Image, new RectangleF((float)button.Bounds.Left + ((button.Bounds.Width - button.Image.Width) / 2f), (float)button.Bounds.Top + ((button.Bounds.Height - button.Image.Height) / 2f), button.Image.Width, button.Image.Height), new Rectangle(0,0, button.Image.Width, button.Image.Height), GraphicsUnit.Pixel);
             }
         }
         protected override void OnFormButtonClick(FormButton button)

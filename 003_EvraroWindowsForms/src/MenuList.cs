@@ -141,6 +141,7 @@ namespace Evraro.Windows.Forms
         /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             //one move
             bool isFind = false;
             foreach (var g in Groups.Values)
@@ -170,6 +171,7 @@ namespace Evraro.Windows.Forms
         /// </summary>
         protected override void OnMouseClick(MouseEventArgs e)
         {
+            base.OnMouseClick(e);
             foreach (var g in Groups.Values)
             {
                 if (!g.Visible) continue;
@@ -194,7 +196,7 @@ namespace Evraro.Windows.Forms
         }
         protected override void OnMouseLeave(EventArgs e)
         {
-           
+            base.OnMouseLeave(e);
             foreach (var g in Groups.Values)
             {
                 if (!g.Visible) continue;

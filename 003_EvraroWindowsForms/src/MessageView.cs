@@ -81,10 +81,10 @@ namespace Evraro.Windows.Forms
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            var img = Resources.closeButton;
             // The close image sits at the right edge, vertically centred; this rect is only set on
             // resize.
-            closeRect = new RectangleF(Width - img.Width, (Height - img.Height) / 2.0F, img.Width, img.Height);
+            using (var img = Resources.closeButton)
+                closeRect = new RectangleF(Width - img.Width, (Height - img.Height) / 2.0F, img.Width, img.Height);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -138,8 +138,8 @@ namespace Evraro.Windows.Forms
 
         private void MainDraw(Graphics g)
         {
-            var img = Resources.closeButton;
-            g.DrawImage(img, closeRect, new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+            using (var img = Resources.closeButton)
+                g.DrawImage(img, closeRect, new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
             if (MsgInfo == null) return;
             float h;
             // Line height comes from one wide glyph measured with typographic format, so all

@@ -53,6 +53,7 @@ namespace Evraro.Windows.Forms
                     // The title wraps in the client width minus the time column, the same width
                     // the news title is drawn into.
                     SetTextSize(item, g, font, scrollPanel.Bounds.Width - TimeSize.Width);
+                    if (font != this.Font) font.Dispose();
                     float fh = 0;
                     if (item.Info.Alias == 1)
                     {
@@ -206,9 +207,9 @@ namespace Evraro.Windows.Forms
             }
             if (banner != null)
             {
-                // The banner is placed at the control's Bounds.X plus 4, and centred across the
-                // two middle lines (the data line and the effect line).
-                g.DrawImage(banner, new Rectangle(Bounds.X + 4,
+                // The banner is placed at the row's X plus 4, and centred across the two middle
+                // lines (the data line and the effect line).
+                g.DrawImage(banner, new Rectangle((int)item.Bounds.X + 4,
                      (int)(py + (h*2-BannerList.ImageSize.Height)/2f), BannerList.ImageSize.Width, BannerList.ImageSize.Height), new Rectangle(0, 0,
                      BannerList.ImageSize.Width, BannerList.ImageSize.Height), GraphicsUnit.Pixel);
             }
@@ -324,8 +325,9 @@ namespace Evraro.Windows.Forms
                 {
                     if (!string.IsNullOrEmpty(ci.Effect))
                     {
-                        // Substring(0, 2) needs Effect to be at least two characters long.
-                        string sub = ci.Effect.Substring(0, 2);
+                        // The first two characters pick the branch; a one-character Effect goes
+                        // to the default.
+                        string sub = ci.Effect.Substring(0, Math.Min(2, ci.Effect.Length));
                         switch (sub)
                         {
                             case "利多":
@@ -354,6 +356,8 @@ namespace Evraro.Windows.Forms
                 }
             }
             bshBack.Dispose();
+            bshBlue.Dispose();
+            if (font != this.Font) font.Dispose();
             strFormat.Alignment = StringAlignment.Near;
             strFormat.FormatFlags = StringFormatFlags.LineLimit;
         }

@@ -288,6 +288,13 @@ namespace Evraro.Tests
             list.AddInfo("s", new InfoBase[] { News(4, 4), News(5, 6) }, false);
             Assert.Equal(new long[] { 5, 3, 4 }, list.Items.ConvertAll(i => i.Info.ID));
             Assert.False(list.AddInfo("s", new InfoBase[0], false));
+
+            // A new copy replaces the item of its own alias, not another alias's with that ID.
+            TestList two = new TestList();
+            two.AddInfo("s", new InfoBase[] { new CjInfo { ID = 1, Nfi = "非农", State = "美国", Time = new DateTime(2026, 12, 5) }, News(1, 1) }, true);
+            two.AddInfo("s", new InfoBase[] { News(1, 2, "改") }, false);
+            Assert.Equal(new[] { 1, 0 }, two.Items.ConvertAll(i => i.Info.Alias));
+            Assert.Equal("改", ((ZxInfo)two.Items[1].Info).Title);
         }
 
         [Fact]
@@ -301,14 +308,16 @@ namespace Evraro.Tests
             list.AddInfo("s", new InfoBase[]
             {
                 News(1, 2),
-                new CjInfo { ID = 2, Nfi = "非农就业", State = "美国", PredictTime = "21:30", Nature = "高", EffectGood = "外汇 金银", Time = new DateTime(2026, 12, 1) }
+                new CjInfo { ID = 2, Nfi = "非农就业", State = "美国", PredictTime = "21:30", Nature = "高", EffectGood = "外汇 金银", Time = new DateTime(2026, 12, 1) },
+                // A one-character effect is drawn whole.
+                new CjInfo { ID = 3, Nfi = "零售", State = "美国", PredictTime = "21:30", Nature = "低", Effect = "涨", Time = new DateTime(2026, 11, 30) }
             }, true);
             float height = list.PaintNow();
             var news = list.Items.Find(i => i.Info.Alias == 0);
             var release = list.Items.Find(i => i.Info.Alias == 1);
             Assert.Equal(news.TextSize.Height + 10f, news.Bounds.Height, 1);
             Assert.Equal(release.TextSize.Height * 4 + 10f, release.Bounds.Height, 1);
-            Assert.Equal(news.Bounds.Height + release.Bounds.Height, height, 1);
+            Assert.Equal(news.Bounds.Height + 2 * release.Bounds.Height, height, 1);
             Assert.Equal(list.Items[0].Bounds.Bottom, list.Items[1].Bounds.Top, 1);
         }
     }
@@ -349,7 +358,9 @@ namespace Evraro.Tests
             float full = PaintHeight(view);
             Assert.True(full > empty + 4 * 50, full + " vs " + empty);
 
-            view.SetCjData(Set("EconomicCalendars", 2));
+            CjData two = Set("EconomicCalendars", 2);
+            two.CjInfos[1].Effect = "涨";
+            view.SetCjData(two);
             float one = PaintHeight(view);
             Assert.True(one > empty && one < full, one + " between " + empty + " and " + full);
         }

@@ -16,7 +16,6 @@ namespace Evraro.Windows.Forms.Menu
         public ToolsMenu()
         {
             toolTip = new ToolTip();
-            toolTip = new ToolTip();
             toolTip.UseFading = true;
         }
 
@@ -61,8 +60,9 @@ namespace Evraro.Windows.Forms.Menu
                 if (!over)
                     group.MouseItem = null;
             }
-            // Clearing the text when over nothing lets the same tooltip show again on the next
-            // hover.
+            // Over nothing the tooltip is hidden, and clearing the text lets the same tooltip show
+            // again on the next hover.
+            if (!over && tipText != null) toolTip.Hide(this);
             if (!over) tipText = null;
         }
 
@@ -87,7 +87,14 @@ namespace Evraro.Windows.Forms.Menu
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
+            toolTip.Hide(this);
             tipText = null;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) toolTip.Dispose();
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -123,6 +130,8 @@ namespace Evraro.Windows.Forms.Menu
                     }
                 }
             }
+            // A wrap after the last icon leaves top on an empty row.
+            if (left == Padding.Left && top > Padding.Top) top -= 16 + 12;
             Height = top + 16 + Padding.Bottom;
         }
     }
