@@ -366,6 +366,8 @@ namespace Project
                 default:
                     break;
             }
+            //隐藏到后台时不关闭
+            if (e.Cancel) return;
             //清除记录快讯通主窗体句柄
             regKey.SetValue("Handle", "0");
             //关闭后自动更新

@@ -178,6 +178,8 @@ namespace Evraro.Tests
             client.Run(form => Press(form, form.CloseButton));
             Assert.False(client.Form.Visible);
             Assert.False(client.Form.IsDisposed);
+            // Still running: its handle stays on record.
+            Assert.NotEqual("0", ((RegistryKey)client.Field("regKey")).GetValue("Handle"));
             client.Run(form => client.Call("notifyIcon_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
             Assert.True(client.Form.Visible);
         }
