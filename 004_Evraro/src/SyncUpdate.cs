@@ -112,15 +112,15 @@ namespace Evraro
             if (svrs == null)
                 return null;
             List<IPEndPoint> iPEndPointList = new List<IPEndPoint>();
-            try
+            foreach (string str in svrs)
             {
-                foreach (string str in svrs)
+                try
                 {
                     string[] ipp = str.Split(':');
                     iPEndPointList.Add(new IPEndPoint(IPAddress.Parse(ipp[0]), int.Parse(ipp[1])));
                 }
+                catch { }
             }
-            catch { }
             // Null is returned both when there is no list and when nothing parsed, so callers see
             // a single failure value.
             if (iPEndPointList.Count == 0)
@@ -139,15 +139,15 @@ namespace Evraro
             if (svrs == null)
                 return null;
             List<IPEndPoint> iPEndPointList = new List<IPEndPoint>();
-            try
+            foreach (string str in svrs)
             {
-                foreach (string str in svrs)
+                try
                 {
                     string[] ipp = str.Split(':');
                     iPEndPointList.Add(new IPEndPoint(IPAddress.Parse(ipp[0]), int.Parse(ipp[1])));
                 }
+                catch { }
             }
-            catch { }
             if (iPEndPointList.Count == 0)
                 return null;
             return iPEndPointList.ToArray();

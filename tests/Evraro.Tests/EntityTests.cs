@@ -23,6 +23,25 @@ namespace Evraro.Tests
         }
 
         [Fact]
+        public void CalendarNewsAndStockSetsComeBackWhole()
+        {
+            CjData cj = Json.JsDeserialize<CjData>(@"{""Type"":""EconomicCalendars"",""Date"":""2026-12-14"",""CjInfos"":[{""ID"":7,""PredictTime"":""21:30"",""State"":""美国"",""Site"":""华盛顿"",""Nfi"":""非农"",""Nature"":""高"",""Before"":""1"",""Forecast"":""2"",""Reality"":""3"",""Effect"":""利多金银"",""EffectBad"":"""",""EffectGood"":""金银"",""EffectMid"":"""",""Time"":""\/Date(1797235200000)\/"",""User"":""u"",""newID"":""n"",""EffectType"":1,""Classify"":""c"",""ShowKey"":true}]}");
+            Assert.Equal("EconomicCalendars", cj.Type);
+            Assert.Equal("2026-12-14", cj.Date);
+            Assert.Equal(7, cj.CjInfos[0].ID);
+            Assert.Equal("非农", cj.CjInfos[0].Nfi);
+
+            ZxData zx = Json.JsDeserialize<ZxData>(@"{""Group"":""g"",""Sites"":""s"",""Tag"":2,""IsStress"":true,""ZxInfos"":[{""ID"":1,""Time"":""\/Date(1797235200000)\/"",""Title"":""标题"",""Content"":"""",""Hyperlink"":"""",""Praise"":0,""IsStress"":false,""User"":""""}]}");
+            Assert.Equal("s", zx.Sites);
+            Assert.Equal(2, zx.Tag);
+            Assert.Equal("标题", zx.ZxInfos[0].Title);
+
+            StockCollect stocks = Json.JsDeserialize<StockCollect>(@"{""StockList"":{""au"":{""Index"":1,""IsMain"":true,""Decimals"":2,""DetailList"":{""Name"":""黄金""}}}}");
+            Assert.Equal(2, stocks.StockList["au"].Decimals);
+            Assert.Equal("黄金", stocks.StockList["au"].DetailList["Name"]);
+        }
+
+        [Fact]
         public void SetTimeMovesADateFarAheadBackAYear()
         {
             InfoBase info = new InfoBase();

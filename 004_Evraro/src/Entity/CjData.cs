@@ -44,7 +44,7 @@ namespace Evraro.Entity
 
 
     /// <summary>
-    /// Its Deserialize builds a CjInfo, not the CjData named in SupportedTypes.
+    /// Its Deserialize builds the CjData with a CjInfo for each entry of its list.
     /// </summary>
     class CjDataConverter : Evraro.Tools.Serialization.JavaScriptConverter
     {
@@ -55,32 +55,37 @@ namespace Evraro.Entity
         /// <param name="type"></param>
         /// <param name="serializer"></param>
         /// <returns></returns>
-        public override object Deserialize(IDictionary<string, object> dictionary, Type type, Evraro.Tools.Serialization.JavaScriptSerializer serializer)
+        public override object Deserialize(IDictionary<string, object> data, Type type, Evraro.Tools.Serialization.JavaScriptSerializer serializer)
         {
-            CjInfo cjInfo = new CjInfo();
-            // The ID may arrive as int or long, so it is parsed from text instead of cast.
-            cjInfo.ID = long.Parse(dictionary["ID"].ToString());//必须再次转换
-            cjInfo.PredictTime = (string)dictionary["PredictTime"];
-            cjInfo.State = (string)dictionary["State"];
-            cjInfo.Site = (string)dictionary["Site"];
-            cjInfo.Nfi = (string)dictionary["Nfi"];
-            cjInfo.Nature = (string)dictionary["Nature"];
-            cjInfo.Before = (string)dictionary["Before"];
-            cjInfo.Forecast = (string)dictionary["Forecast"];
-            cjInfo.Reality = (string)dictionary["Reality"];
-            cjInfo.Effect = (string)dictionary["Effect"];
-            cjInfo.EffectBad = (string)dictionary["EffectBad"];
-            cjInfo.EffectGood = (string)dictionary["EffectGood"];
-            cjInfo.EffectMid = (string)dictionary["EffectMid"];
-            // The casts require exact boxed types, e.g. EffectType must be an int; a missing key
-            // throws KeyNotFoundException.
-            cjInfo.Time = (DateTime)dictionary["Time"];
-            cjInfo.User = (string)dictionary["User"];
-            cjInfo.newID = (string)dictionary["newID"];
-            cjInfo.EffectType = (int)dictionary["EffectType"];
-            cjInfo.Classify = (string)dictionary["Classify"];
-            cjInfo.ShowKey = (bool)dictionary["ShowKey"];
-            return cjInfo;
+            CjData cjData = new CjData((string)data["Type"], (string)data["Date"]);
+            foreach (IDictionary<string, object> dictionary in (System.Collections.IEnumerable)data["CjInfos"])
+            {
+                CjInfo cjInfo = new CjInfo();
+                // The ID may arrive as int or long, so it is parsed from text instead of cast.
+                cjInfo.ID = long.Parse(dictionary["ID"].ToString());//必须再次转换
+                cjInfo.PredictTime = (string)dictionary["PredictTime"];
+                cjInfo.State = (string)dictionary["State"];
+                cjInfo.Site = (string)dictionary["Site"];
+                cjInfo.Nfi = (string)dictionary["Nfi"];
+                cjInfo.Nature = (string)dictionary["Nature"];
+                cjInfo.Before = (string)dictionary["Before"];
+                cjInfo.Forecast = (string)dictionary["Forecast"];
+                cjInfo.Reality = (string)dictionary["Reality"];
+                cjInfo.Effect = (string)dictionary["Effect"];
+                cjInfo.EffectBad = (string)dictionary["EffectBad"];
+                cjInfo.EffectGood = (string)dictionary["EffectGood"];
+                cjInfo.EffectMid = (string)dictionary["EffectMid"];
+                // The casts require exact boxed types, e.g. EffectType must be an int; a missing key
+                // throws KeyNotFoundException.
+                cjInfo.Time = (DateTime)dictionary["Time"];
+                cjInfo.User = (string)dictionary["User"];
+                cjInfo.newID = (string)dictionary["newID"];
+                cjInfo.EffectType = (int)dictionary["EffectType"];
+                cjInfo.Classify = (string)dictionary["Classify"];
+                cjInfo.ShowKey = (bool)dictionary["ShowKey"];
+                cjData.CjInfos.Add(cjInfo);
+            }
+            return cjData;
         }
         /// <summary>
         /// 序列化

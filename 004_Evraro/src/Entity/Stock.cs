@@ -66,9 +66,8 @@ namespace Evraro.Entity
                     foreach (KeyValuePair<string, object> detail in (Dictionary<string, object>)details)
                     {
                         IDictionary<string, object> dict = (IDictionary<string, object>)detail.Value;
-                        // Name, Jys and Decimals come in as placeholders; Decimals stays 0 because
-                        // it is not in the serialized form.
-                        Stock val = new Stock((int)dict["Index"], "", "", 0);
+                        // Name and Jys come in as placeholders; Decimals is read back.
+                        Stock val = new Stock((int)dict["Index"], "", "", (int)dict["Decimals"]);
                         val.IsMain = (bool)dict["IsMain"];
                         object ss;
                         if (dict.TryGetValue("DetailList", out ss))

@@ -54,7 +54,7 @@ namespace Evraro.Entity
     }
 
     /// <summary>
-    /// Its Deserialize builds a ZxInfo, not the ZxData named in SupportedTypes.
+    /// Its Deserialize builds the ZxData with a ZxInfo for each entry of its list.
     /// </summary>
     class ZxDataConverter : JavaScriptConverter
     {
@@ -65,21 +65,28 @@ namespace Evraro.Entity
         /// <param name="type"></param>
         /// <param name="serializer"></param>
         /// <returns></returns>
-        public override object Deserialize(IDictionary<string, object> dictionary, Type type, JavaScriptSerializer serializer)
+        public override object Deserialize(IDictionary<string, object> data, Type type, JavaScriptSerializer serializer)
         {
-            ZxInfo zxInfo = new ZxInfo();
-            // ID is unboxed as int, so it only fits when the parsed value is an int; a long would
-            // throw.
-            zxInfo.ID = (int)dictionary["ID"];
-            zxInfo.Time = (DateTime)dictionary["Time"];
-            zxInfo.Title = (string)dictionary["Title"];
-            zxInfo.Content = (string)dictionary["Content"];
-            zxInfo.Hyperlink = (string)dictionary["Hyperlink"];
-            zxInfo.Praise = (int)dictionary["Praise"];
-            // newID is not read and stays null.
-            zxInfo.IsStress = (bool)dictionary["IsStress"];
-            zxInfo.User = (string)dictionary["User"];
-            return zxInfo;
+            ZxData zxData = new ZxData((string)data["Group"], (string)data["Sites"]);
+            zxData.Tag = (int)data["Tag"];
+            zxData.IsStress = (bool)data["IsStress"];
+            foreach (IDictionary<string, object> dictionary in (System.Collections.IEnumerable)data["ZxInfos"])
+            {
+                ZxInfo zxInfo = new ZxInfo();
+                // ID is unboxed as int, so it only fits when the parsed value is an int; a long would
+                // throw.
+                zxInfo.ID = (int)dictionary["ID"];
+                zxInfo.Time = (DateTime)dictionary["Time"];
+                zxInfo.Title = (string)dictionary["Title"];
+                zxInfo.Content = (string)dictionary["Content"];
+                zxInfo.Hyperlink = (string)dictionary["Hyperlink"];
+                zxInfo.Praise = (int)dictionary["Praise"];
+                // newID is not read and stays null.
+                zxInfo.IsStress = (bool)dictionary["IsStress"];
+                zxInfo.User = (string)dictionary["User"];
+                zxData.ZxInfos.Add(zxInfo);
+            }
+            return zxData;
         }
         /// <summary>
         /// 序列化
@@ -95,8 +102,6 @@ namespace Evraro.Entity
             items.Add("Sites", vals.Sites);
             items.Add("Tag", vals.Tag);
             items.Add("IsStress", vals.IsStress);
-            // Group, Sites, Tag and IsStress are written but never read back, since
-            // deserialization does not build a ZxData.
             items.Add("ZxInfos", vals.ZxInfos);
             return items;
         }
