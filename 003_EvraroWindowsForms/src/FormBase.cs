@@ -482,10 +482,13 @@ namespace Evraro.Windows.Forms
 
         protected override void Dispose(bool disposing)
         {
-            // The border window belongs to this form and is disposed with it.
+            // The border window, the tooltip and the text format belong to this form and go with it.
             this.borderForm.Dispose();
-            this.toolTip.Dispose();
-            this.strFormat.Dispose();
+            if (disposing)
+            {
+                this.toolTip.Dispose();
+                this.strFormat.Dispose();
+            }
             base.Dispose(disposing);
         }
 
