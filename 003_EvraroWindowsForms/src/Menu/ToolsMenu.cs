@@ -62,8 +62,11 @@ namespace Evraro.Windows.Forms.Menu
             }
             // Over nothing the tooltip is hidden, and clearing the text lets the same tooltip show
             // again on the next hover.
-            if (!over && tipText != null) toolTip.Hide(this);
-            if (!over) tipText = null;
+            if (!over && tipText != null)
+            {
+                toolTip.Hide(this);
+                tipText = null;
+            }
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
