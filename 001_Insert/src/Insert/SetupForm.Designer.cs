@@ -3,25 +3,25 @@ namespace Insert
     partial class SetupForm
     {
         private System.Windows.Forms.Panel panelRight;
-        private System.Windows.Forms.Label closeButton;
+        private System.Windows.Forms.Label btnFinish;
         private System.Windows.Forms.Panel panelMiddleDown;
-        private System.Windows.Forms.Panel panelMiddleCancel;
         private System.Windows.Forms.Panel panelMiddlePath;
+        private System.Windows.Forms.Panel panelMiddleFinish;
         private System.Windows.Forms.Panel panelMiddleHome;
         private System.Windows.Forms.Panel sysPanelMain;
         private System.Windows.Forms.Label labelProgress;
-        private System.Windows.Forms.Label btnUp;
+        private System.Windows.Forms.Label btnCustomInstall;
         private System.Windows.Forms.LinkLabel linkAgreement;
-        private System.Windows.Forms.CheckBox checkBox2;
+        private System.Windows.Forms.CheckBox checkBoxAgreement;
         private System.Windows.Forms.CheckBox radioAddHistory;
         private System.Windows.Forms.CheckBox checkBoxAddToDesktop;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelChooseFolder;
         private TextBoxEx textBoxInstallPath;
         private 控件重绘.ProcessBar progressBar;
-        private BtnLabel btnNext;
+        private BtnLabel btnQuickInstall;
         private BtnLabel btnChoose;
         private BtnLabel btnOk;
-        private BtnLabel btnCancel;
+        private BtnLabel btnBrowse;
         private ProgressLabel label4;
         private System.ComponentModel.IContainer components = null;
 
@@ -51,27 +51,27 @@ namespace Insert
             this.progressBar = new 控件重绘.ProcessBar();
             this.labelProgress = new System.Windows.Forms.Label();
             this.label4 = new ProgressLabel();
-            this.panelMiddlePath = new System.Windows.Forms.Panel();
-            this.closeButton = new System.Windows.Forms.Label();
+            this.panelMiddleFinish = new System.Windows.Forms.Panel();
+            this.btnFinish = new System.Windows.Forms.Label();
             this.panelRight = new System.Windows.Forms.Panel();
             this.sysPanelMain = new System.Windows.Forms.Panel();
-            this.panelMiddleCancel = new System.Windows.Forms.Panel();
-            this.btnCancel = new BtnLabel();
+            this.panelMiddlePath = new System.Windows.Forms.Panel();
+            this.btnBrowse = new BtnLabel();
             this.btnOk = new BtnLabel();
             this.btnChoose = new BtnLabel();
             this.textBoxInstallPath = new TextBoxEx();
             this.radioAddHistory = new System.Windows.Forms.CheckBox();
             this.checkBoxAddToDesktop = new System.Windows.Forms.CheckBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelChooseFolder = new System.Windows.Forms.Label();
             this.panelMiddleHome = new System.Windows.Forms.Panel();
-            this.btnNext = new BtnLabel();
-            this.btnUp = new System.Windows.Forms.Label();
+            this.btnQuickInstall = new BtnLabel();
+            this.btnCustomInstall = new System.Windows.Forms.Label();
             this.linkAgreement = new System.Windows.Forms.LinkLabel();
-            this.checkBox2 = new System.Windows.Forms.CheckBox();
+            this.checkBoxAgreement = new System.Windows.Forms.CheckBox();
             this.panelMiddleDown.SuspendLayout();
-            this.panelMiddlePath.SuspendLayout();
+            this.panelMiddleFinish.SuspendLayout();
             this.sysPanelMain.SuspendLayout();
-            this.panelMiddleCancel.SuspendLayout();
+            this.panelMiddlePath.SuspendLayout();
             this.panelMiddleHome.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -81,7 +81,7 @@ namespace Insert
             this.panelMiddleDown.Controls.Add(this.labelProgress);
             this.panelMiddleDown.Controls.Add(this.label4);
             this.panelMiddleDown.Location = new System.Drawing.Point(0, 343);
-            this.panelMiddleDown.Name = "panelDown";
+            this.panelMiddleDown.Name = "panelMiddleDown";
             this.panelMiddleDown.Size = new System.Drawing.Size(599, 134);
             this.panelMiddleDown.TabIndex = 8;
             // 
@@ -119,27 +119,27 @@ namespace Insert
             this.label4.TabIndex = 14;
             this.label4.Visible = false;
             // 
-            // panelMiddlePath
+            // panelMiddleFinish
             // 
-            this.panelMiddlePath.Controls.Add(this.closeButton);
-            this.panelMiddlePath.Location = new System.Drawing.Point(3, 483);
-            this.panelMiddlePath.Name = "panelMiddlePath";
-            this.panelMiddlePath.Size = new System.Drawing.Size(595, 108);
-            this.panelMiddlePath.TabIndex = 10;
+            this.panelMiddleFinish.Controls.Add(this.btnFinish);
+            this.panelMiddleFinish.Location = new System.Drawing.Point(3, 483);
+            this.panelMiddleFinish.Name = "panelMiddleFinish";
+            this.panelMiddleFinish.Size = new System.Drawing.Size(595, 108);
+            this.panelMiddleFinish.TabIndex = 10;
             // 
-            // closeButton
+            // btnFinish
             // 
-            this.closeButton.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(135)))), ((int)(((byte)(226)))));
-            this.closeButton.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.closeButton.Font = new System.Drawing.Font("微软雅黑", 15.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.closeButton.ForeColor = System.Drawing.Color.White;
-            this.closeButton.Location = new System.Drawing.Point(185, 40);
-            this.closeButton.Name = "closeButton";
-            this.closeButton.Size = new System.Drawing.Size(222, 49);
-            this.closeButton.TabIndex = 5;
-            this.closeButton.Text = "安装完成！ 退出向导";
-            this.closeButton.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.closeButton.Click += new System.EventHandler(this.OnLinkClicked);
+            this.btnFinish.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(135)))), ((int)(((byte)(226)))));
+            this.btnFinish.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnFinish.Font = new System.Drawing.Font("微软雅黑", 15.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnFinish.ForeColor = System.Drawing.Color.White;
+            this.btnFinish.Location = new System.Drawing.Point(185, 40);
+            this.btnFinish.Name = "btnFinish";
+            this.btnFinish.Size = new System.Drawing.Size(222, 49);
+            this.btnFinish.TabIndex = 5;
+            this.btnFinish.Text = "安装完成！ 退出向导";
+            this.btnFinish.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.btnFinish.Click += new System.EventHandler(this.OnFinishClicked);
             // 
             // panelRight
             // 
@@ -153,8 +153,8 @@ namespace Insert
             // sysPanelMain
             // 
             this.sysPanelMain.Controls.Add(this.panelMiddleDown);
-            this.sysPanelMain.Controls.Add(this.panelMiddleCancel);
             this.sysPanelMain.Controls.Add(this.panelMiddlePath);
+            this.sysPanelMain.Controls.Add(this.panelMiddleFinish);
             this.sysPanelMain.Controls.Add(this.panelMiddleHome);
             this.sysPanelMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.sysPanelMain.Location = new System.Drawing.Point(1, 1);
@@ -162,38 +162,38 @@ namespace Insert
             this.sysPanelMain.Size = new System.Drawing.Size(622, 742);
             this.sysPanelMain.TabIndex = 12;
             // 
-            // panelMiddleCancel
+            // panelMiddlePath
             // 
-            this.panelMiddleCancel.Controls.Add(this.btnCancel);
-            this.panelMiddleCancel.Controls.Add(this.btnOk);
-            this.panelMiddleCancel.Controls.Add(this.btnChoose);
-            this.panelMiddleCancel.Controls.Add(this.textBoxInstallPath);
-            this.panelMiddleCancel.Controls.Add(this.radioAddHistory);
-            this.panelMiddleCancel.Controls.Add(this.checkBoxAddToDesktop);
-            this.panelMiddleCancel.Controls.Add(this.label1);
-            this.panelMiddleCancel.Location = new System.Drawing.Point(3, 168);
-            this.panelMiddleCancel.Name = "panelMiddleCancel";
-            this.panelMiddleCancel.Size = new System.Drawing.Size(595, 169);
-            this.panelMiddleCancel.TabIndex = 12;
+            this.panelMiddlePath.Controls.Add(this.btnBrowse);
+            this.panelMiddlePath.Controls.Add(this.btnOk);
+            this.panelMiddlePath.Controls.Add(this.btnChoose);
+            this.panelMiddlePath.Controls.Add(this.textBoxInstallPath);
+            this.panelMiddlePath.Controls.Add(this.radioAddHistory);
+            this.panelMiddlePath.Controls.Add(this.checkBoxAddToDesktop);
+            this.panelMiddlePath.Controls.Add(this.labelChooseFolder);
+            this.panelMiddlePath.Location = new System.Drawing.Point(3, 168);
+            this.panelMiddlePath.Name = "panelMiddlePath";
+            this.panelMiddlePath.Size = new System.Drawing.Size(595, 169);
+            this.panelMiddlePath.TabIndex = 12;
             // 
-            // btnCancel
+            // btnBrowse
             // 
-            this.btnCancel.BackColor = System.Drawing.Color.WhiteSmoke;
-            this.btnCancel.BorderColor = System.Drawing.Color.Gainsboro;
-            this.btnCancel.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.btnCancel.Font = new System.Drawing.Font("微软雅黑", 10.5F);
-            this.btnCancel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(100)))), ((int)(((byte)(100)))));
-            this.btnCancel.HoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(135)))), ((int)(((byte)(226)))));
-            this.btnCancel.HoverFontColor = System.Drawing.Color.White;
-            this.btnCancel.isChangeColor = false;
-            this.btnCancel.isDrawBorder = true;
-            this.btnCancel.Location = new System.Drawing.Point(476, 38);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(94, 32);
-            this.btnCancel.TabIndex = 18;
-            this.btnCancel.Txt = "浏览...";
-            this.btnCancel.Types = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-            this.btnCancel.Click += new System.EventHandler(this.OnRadioNoAddHistorysCheckedChanged);
+            this.btnBrowse.BackColor = System.Drawing.Color.WhiteSmoke;
+            this.btnBrowse.BorderColor = System.Drawing.Color.Gainsboro;
+            this.btnBrowse.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnBrowse.Font = new System.Drawing.Font("微软雅黑", 10.5F);
+            this.btnBrowse.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(100)))), ((int)(((byte)(100)))));
+            this.btnBrowse.HoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(135)))), ((int)(((byte)(226)))));
+            this.btnBrowse.HoverFontColor = System.Drawing.Color.White;
+            this.btnBrowse.isChangeColor = false;
+            this.btnBrowse.isDrawBorder = true;
+            this.btnBrowse.Location = new System.Drawing.Point(476, 38);
+            this.btnBrowse.Name = "btnBrowse";
+            this.btnBrowse.Size = new System.Drawing.Size(94, 32);
+            this.btnBrowse.TabIndex = 18;
+            this.btnBrowse.Txt = "浏览...";
+            this.btnBrowse.Types = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+            this.btnBrowse.Click += new System.EventHandler(this.OnBrowseClicked);
             // 
             // btnOk
             // 
@@ -231,7 +231,7 @@ namespace Insert
             this.btnChoose.TabIndex = 16;
             this.btnChoose.Txt = "重新选择";
             this.btnChoose.Types = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            this.btnChoose.Click += new System.EventHandler(this.OnNextClicked);
+            this.btnChoose.Click += new System.EventHandler(this.OnChooseAgainClicked);
             // 
             // textBoxInstallPath
             // 
@@ -254,7 +254,7 @@ namespace Insert
             this.radioAddHistory.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.radioAddHistory.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(110)))), ((int)(((byte)(110)))), ((int)(((byte)(110)))));
             this.radioAddHistory.Location = new System.Drawing.Point(177, 78);
-            this.radioAddHistory.Name = "checkBoxAddToDesktop";
+            this.radioAddHistory.Name = "radioAddHistory";
             this.radioAddHistory.Size = new System.Drawing.Size(111, 21);
             this.radioAddHistory.TabIndex = 4;
             this.radioAddHistory.Text = "将此方法添加到历史";
@@ -268,66 +268,66 @@ namespace Insert
             this.checkBoxAddToDesktop.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.checkBoxAddToDesktop.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(110)))), ((int)(((byte)(110)))), ((int)(((byte)(110)))));
             this.checkBoxAddToDesktop.Location = new System.Drawing.Point(20, 78);
-            this.checkBoxAddToDesktop.Name = "radioAddHistory";
+            this.checkBoxAddToDesktop.Name = "checkBoxAddToDesktop";
             this.checkBoxAddToDesktop.Size = new System.Drawing.Size(123, 21);
             this.checkBoxAddToDesktop.TabIndex = 4;
             this.checkBoxAddToDesktop.Text = "创建桌面快捷方式";
             this.checkBoxAddToDesktop.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // labelChooseFolder
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(110)))), ((int)(((byte)(110)))), ((int)(((byte)(110)))));
-            this.label1.Location = new System.Drawing.Point(16, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(68, 17);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "请选择安装文件夹：";
+            this.labelChooseFolder.AutoSize = true;
+            this.labelChooseFolder.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.labelChooseFolder.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(110)))), ((int)(((byte)(110)))), ((int)(((byte)(110)))));
+            this.labelChooseFolder.Location = new System.Drawing.Point(16, 10);
+            this.labelChooseFolder.Name = "labelChooseFolder";
+            this.labelChooseFolder.Size = new System.Drawing.Size(68, 17);
+            this.labelChooseFolder.TabIndex = 0;
+            this.labelChooseFolder.Text = "请选择安装文件夹：";
             // 
             // panelMiddleHome
             // 
-            this.panelMiddleHome.Controls.Add(this.btnNext);
-            this.panelMiddleHome.Controls.Add(this.btnUp);
+            this.panelMiddleHome.Controls.Add(this.btnQuickInstall);
+            this.panelMiddleHome.Controls.Add(this.btnCustomInstall);
             this.panelMiddleHome.Controls.Add(this.linkAgreement);
-            this.panelMiddleHome.Controls.Add(this.checkBox2);
+            this.panelMiddleHome.Controls.Add(this.checkBoxAgreement);
             this.panelMiddleHome.Location = new System.Drawing.Point(3, 3);
-            this.panelMiddleHome.Name = "panelMiddleDown";
+            this.panelMiddleHome.Name = "panelMiddleHome";
             this.panelMiddleHome.Size = new System.Drawing.Size(588, 159);
             this.panelMiddleHome.TabIndex = 11;
             // 
-            // btnNext
+            // btnQuickInstall
             // 
-            this.btnNext.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(57)))), ((int)(((byte)(150)))), ((int)(((byte)(236)))));
-            this.btnNext.BorderColor = System.Drawing.Color.Empty;
-            this.btnNext.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.btnNext.Font = new System.Drawing.Font("微软雅黑", 15.75F);
-            this.btnNext.ForeColor = System.Drawing.Color.White;
-            this.btnNext.HoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(9)))), ((int)(((byte)(120)))), ((int)(((byte)(227)))));
-            this.btnNext.HoverFontColor = System.Drawing.Color.White;
-            this.btnNext.isChangeColor = true;
-            this.btnNext.isDrawBorder = false;
-            this.btnNext.Location = new System.Drawing.Point(183, 41);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new System.Drawing.Size(222, 50);
-            this.btnNext.TabIndex = 15;
-            this.btnNext.Txt = "快速安装";
-            this.btnNext.Types = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            this.btnNext.Click += new System.EventHandler(this.OnRadioAddHistoryCheckedChanged);
+            this.btnQuickInstall.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(57)))), ((int)(((byte)(150)))), ((int)(((byte)(236)))));
+            this.btnQuickInstall.BorderColor = System.Drawing.Color.Empty;
+            this.btnQuickInstall.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnQuickInstall.Font = new System.Drawing.Font("微软雅黑", 15.75F);
+            this.btnQuickInstall.ForeColor = System.Drawing.Color.White;
+            this.btnQuickInstall.HoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(9)))), ((int)(((byte)(120)))), ((int)(((byte)(227)))));
+            this.btnQuickInstall.HoverFontColor = System.Drawing.Color.White;
+            this.btnQuickInstall.isChangeColor = true;
+            this.btnQuickInstall.isDrawBorder = false;
+            this.btnQuickInstall.Location = new System.Drawing.Point(183, 41);
+            this.btnQuickInstall.Name = "btnQuickInstall";
+            this.btnQuickInstall.Size = new System.Drawing.Size(222, 50);
+            this.btnQuickInstall.TabIndex = 15;
+            this.btnQuickInstall.Txt = "快速安装";
+            this.btnQuickInstall.Types = System.Drawing.Text.TextRenderingHint.AntiAlias;
+            this.btnQuickInstall.Click += new System.EventHandler(this.OnQuickInstallClicked);
             // 
-            // btnUp
+            // btnCustomInstall
             // 
-            this.btnUp.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.btnUp.Font = new System.Drawing.Font("微软雅黑", 11.75F);
-            this.btnUp.ForeColor = System.Drawing.Color.DodgerBlue;
-            this.btnUp.Image = Properties.Resources.下拉箭头;
-            this.btnUp.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.btnUp.Location = new System.Drawing.Point(465, 132);
-            this.btnUp.Name = "btnUp";
-            this.btnUp.Size = new System.Drawing.Size(110, 22);
-            this.btnUp.TabIndex = 14;
-            this.btnUp.Text = "自定义安装";
-            this.btnUp.Click += new System.EventHandler(this.OnRadioNoAddHistoryCheckedChanged);
+            this.btnCustomInstall.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnCustomInstall.Font = new System.Drawing.Font("微软雅黑", 11.75F);
+            this.btnCustomInstall.ForeColor = System.Drawing.Color.DodgerBlue;
+            this.btnCustomInstall.Image = Properties.Resources.下拉箭头;
+            this.btnCustomInstall.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnCustomInstall.Location = new System.Drawing.Point(465, 132);
+            this.btnCustomInstall.Name = "btnCustomInstall";
+            this.btnCustomInstall.Size = new System.Drawing.Size(110, 22);
+            this.btnCustomInstall.TabIndex = 14;
+            this.btnCustomInstall.Text = "自定义安装";
+            this.btnCustomInstall.Click += new System.EventHandler(this.OnCustomInstallClicked);
             // 
             // linkAgreement
             // 
@@ -344,20 +344,20 @@ namespace Insert
             this.linkAgreement.TabStop = true;
             this.linkAgreement.Text = "XXXXXX";
             // 
-            // checkBox2
+            // checkBoxAgreement
             // 
-            this.checkBox2.AutoSize = true;
-            this.checkBox2.BackColor = System.Drawing.Color.Transparent;
-            this.checkBox2.Checked = true;
-            this.checkBox2.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.checkBox2.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.checkBox2.ForeColor = System.Drawing.Color.Gray;
-            this.checkBox2.Location = new System.Drawing.Point(17, 134);
-            this.checkBox2.Name = "checkBox2";
-            this.checkBox2.Size = new System.Drawing.Size(15, 14);
-            this.checkBox2.TabIndex = 12;
-            this.checkBox2.UseVisualStyleBackColor = false;
-            this.checkBox2.CheckedChanged += new System.EventHandler(this.OnCheckedChanged);
+            this.checkBoxAgreement.AutoSize = true;
+            this.checkBoxAgreement.BackColor = System.Drawing.Color.Transparent;
+            this.checkBoxAgreement.Checked = true;
+            this.checkBoxAgreement.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.checkBoxAgreement.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.checkBoxAgreement.ForeColor = System.Drawing.Color.Gray;
+            this.checkBoxAgreement.Location = new System.Drawing.Point(17, 134);
+            this.checkBoxAgreement.Name = "checkBoxAgreement";
+            this.checkBoxAgreement.Size = new System.Drawing.Size(15, 14);
+            this.checkBoxAgreement.TabIndex = 12;
+            this.checkBoxAgreement.UseVisualStyleBackColor = false;
+            this.checkBoxAgreement.CheckedChanged += new System.EventHandler(this.OnAgreementCheckedChanged);
             // 
             // SetupForm
             // 
@@ -379,10 +379,10 @@ namespace Insert
             this.TopMost = true;
             this.panelMiddleDown.ResumeLayout(false);
             this.panelMiddleDown.PerformLayout();
-            this.panelMiddlePath.ResumeLayout(false);
+            this.panelMiddleFinish.ResumeLayout(false);
             this.sysPanelMain.ResumeLayout(false);
-            this.panelMiddleCancel.ResumeLayout(false);
-            this.panelMiddleCancel.PerformLayout();
+            this.panelMiddlePath.ResumeLayout(false);
+            this.panelMiddlePath.PerformLayout();
             this.panelMiddleHome.ResumeLayout(false);
             this.panelMiddleHome.PerformLayout();
             this.ResumeLayout(false);

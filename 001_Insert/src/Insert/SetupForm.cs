@@ -21,7 +21,7 @@ namespace Insert
         private string id = null;
         private AnimateImage flash = null;
 
-        private bool downSucess = false;
+        private bool downloading = false;
         private string defaultInstallPath;
 
         private bool disposed;
@@ -54,13 +54,13 @@ namespace Insert
 
             panelMiddleHome.Dock = DockStyle.Fill;
             panelMiddleDown.Dock = DockStyle.Fill;
+            panelMiddleFinish.Dock = DockStyle.Fill;
             panelMiddlePath.Dock = DockStyle.Fill;
-            panelMiddleCancel.Dock = DockStyle.Fill;
             // All panels start hidden. OnShown reveals the home panel once the form is on screen.
             panelMiddleHome.Visible = false;
             panelMiddleDown.Visible = false;
+            panelMiddleFinish.Visible = false;
             panelMiddlePath.Visible = false;
-            panelMiddleCancel.Visible = false;
             
             this.Text = Client.InstallInfo.ProductName + "安装";
 
@@ -71,11 +71,11 @@ namespace Insert
             flash = new AnimateImage(image);
             flash.OnFrameChanged += (s, e) => this.Invalidate();
 
-            checkBox2.Text = "不添加" + Client.InstallInfo.ProductName;
-            linkAgreement.Left = checkBox2.Left + checkBox2.Width;
+            checkBoxAgreement.Text = "不添加" + Client.InstallInfo.ProductName;
+            linkAgreement.Left = checkBoxAgreement.Left + checkBoxAgreement.Width;
 
             Client.ProgressChanged += OnProgressChanged;
-            Client.SynchroFulfill += OnDeployProcessExited;
+            Client.SynchroFulfill += OnSynchroFulfill;
 
             // An earlier install is reused. For "D:\App\x_卸载.exe", the default folder becomes
             // "D:\App".
@@ -115,12 +115,12 @@ namespace Insert
         }
 
         /// <summary>
-        /// Clearing downSucess brings back the drawn close button. On error the application exits
+        /// Clearing downloading brings back the drawn close button. On error the application exits
         /// before anything is registered.
         /// </summary>
-        private void OnDeployProcessExited(bool hasError)
+        private void OnSynchroFulfill(bool hasError)
         {
-            downSucess = false;
+            downloading = false;
             this.Invalidate();
 
             if (hasError)
@@ -205,14 +205,11 @@ namespace Insert
             }
 
 
-            string arguments = null;
-            Deploy.CreateLink(Client.TargetFolder + fileName, arguments, install.IconPath, 0, all.ToArray());
+            Deploy.CreateLink(Client.TargetFolder + fileName, null, install.IconPath, 0, all.ToArray());
 
-            string description = "安装{0}";
-            string icon = install.IconPath;
             // The second link uses icon index 1 and a description. It is the Start menu uninstall
             // entry "卸载<Product>".
-            Deploy.CreateLink(install.UninstallPath, description, icon, 1
+            Deploy.CreateLink(install.UninstallPath, "安装{0}", install.IconPath, 1
                     , Environment.GetFolderPath(Environment.SpecialFolder.StartMenu)
                 + @"\" + install.ProductName + @"\卸载" + install.ProductName
                 );
@@ -220,8 +217,8 @@ namespace Insert
             // Only the finish panel stays visible, and its button launches the product.
             panelMiddleHome.Visible = false;
             panelMiddleDown.Visible = false;
-            panelMiddlePath.Visible = true;
-            panelMiddleCancel.Visible = false;
+            panelMiddleFinish.Visible = true;
+            panelMiddlePath.Visible = false;
         }
 
         private void OnProcessExited(object sender, EventArgs e)
@@ -235,7 +232,7 @@ namespace Insert
             // maximum. "p2" shows 37 of 200 as "18.50 %".
             progressBar.Maximum = maximum;
             progressBar.Value = value;
-            labelProgress.Text = string.Format("正在准备文件({0})", ((double)value / (double)maximum).ToString("p2"));
+            labelProgress.Text = string.Format("正在准备文件({0})", ((double)value / maximum).ToString("p2"));
 
             Application.DoEvents();
         }
@@ -244,7 +241,7 @@ namespace Insert
         /// Quick install always adds the desktop shortcut, skips App Paths, and installs into the
         /// default folder.
         /// </summary>
-        private void OnRadioAddHistoryCheckedChanged(object sender, EventArgs e)
+        private void OnQuickInstallClicked(object sender, EventArgs e)
         {
             checkBoxAddToDesktop.Checked = true;
             radioAddHistory.Checked = false;
@@ -276,13 +273,13 @@ namespace Insert
             }
 
             // While downloading, the close button is neither drawn nor clickable.
-            downSucess = true;
+            downloading = true;
             this.Invalidate();
 
             panelMiddleHome.Visible = false;
             panelMiddleDown.Visible = true;
+            panelMiddleFinish.Visible = false;
             panelMiddlePath.Visible = false;
-            panelMiddleCancel.Visible = false;
             Application.DoEvents();
 
             // Both folders must be set before Synchro starts.
@@ -291,13 +288,13 @@ namespace Insert
             Client.Synchro();
         }
 
-        private void OnCheckedChanged(object sender, EventArgs e)
+        private void OnAgreementCheckedChanged(object sender, EventArgs e)
         {
             // Both install buttons stay enabled only while the agreement box is checked.
-            btnNext.Enabled = btnUp.Enabled = checkBox2.Checked;
+            btnQuickInstall.Enabled = btnCustomInstall.Enabled = checkBoxAgreement.Checked;
         }
 
-        private void OnLinkClicked(object sender, EventArgs e)
+        private void OnFinishClicked(object sender, EventArgs e)
         {
             // The product starts from the install folder. The wizard closes even if the start
             // fails.
@@ -342,7 +339,7 @@ namespace Insert
                                  GraphicsUnit.Pixel);
             }
 
-            if (!downSucess)
+            if (!downloading)
             {
                 // The pressed image is drawn over the normal one while the pointer is inside.
                 e.Graphics.DrawImage(Properties.Resources.关闭, closeRegion);
@@ -358,7 +355,7 @@ namespace Insert
                 return;
 
             // The close region only responds while it is drawn, that is, not during download.
-            if (!downSucess)
+            if (!downloading)
             {
                 if (closeRegion.Contains(e.Location))
                 {
@@ -383,28 +380,28 @@ namespace Insert
             this.Invalidate(closeRegion);
         }
 
-        private void DrawBorder(Graphics g, Color color, int x, int y, int weigth, int height)
+        private void DrawBorder(Graphics g, Color color, int x, int y, int width, int height)
         {
-            Rectangle rect = new Rectangle(x, y, weigth, height);
+            Rectangle rect = new Rectangle(x, y, width, height);
             ControlPaint.DrawBorder(g, rect, color, ButtonBorderStyle.Solid);
         }
 
-        private void OnRadioNoAddHistoryCheckedChanged(object sender, EventArgs e)
+        private void OnCustomInstallClicked(object sender, EventArgs e)
         {
             // Custom install shows the folder panel.
             panelMiddleHome.Visible = false;
             panelMiddleDown.Visible = false;
-            panelMiddlePath.Visible = false;
-            panelMiddleCancel.Visible = true;
+            panelMiddleFinish.Visible = false;
+            panelMiddlePath.Visible = true;
         }
 
-        private void OnNextClicked(object sender, EventArgs e)
+        private void OnChooseAgainClicked(object sender, EventArgs e)
         {
             // This returns to the home panel.
             panelMiddleHome.Visible = true;
             panelMiddleDown.Visible = false;
+            panelMiddleFinish.Visible = false;
             panelMiddlePath.Visible = false;
-            panelMiddleCancel.Visible = false;
         }
 
         private void OnOkClicked(object sender, EventArgs e)
@@ -422,7 +419,7 @@ namespace Insert
             DownFile(str);
         }
 
-        private void OnRadioNoAddHistorysCheckedChanged(object sender, EventArgs e)
+        private void OnBrowseClicked(object sender, EventArgs e)
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
             if (dialog.ShowDialog() == DialogResult.OK)

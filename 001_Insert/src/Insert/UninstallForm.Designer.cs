@@ -7,7 +7,7 @@ namespace Insert
         private System.Windows.Forms.CheckBox ckbShowPath;
         private System.Windows.Forms.Panel pan_process;
         private System.Windows.Forms.Panel pan_UnInstall;
-        private Insert.RadioButtonEx rbtnUsercenter;
+        private Insert.RadioButtonEx rbtnUninstall;
         private Insert.RadioButtonEx rbtnUpdate;
         private System.Windows.Forms.Label lbInfo;
         private Insert.LineProgressBar processBar;
@@ -30,7 +30,7 @@ namespace Insert
             this.pan_UnInstall = new System.Windows.Forms.Panel();
             this.btnCancel = new Insert.BtnLabel();
             this.btnUn = new Insert.BtnLabel();
-            this.rbtnUsercenter = new Insert.RadioButtonEx();
+            this.rbtnUninstall = new Insert.RadioButtonEx();
             this.rbtnUpdate = new Insert.RadioButtonEx();
             this.pan_process.SuspendLayout();
             this.pan_finish.SuspendLayout();
@@ -130,7 +130,7 @@ namespace Insert
             this.pan_UnInstall.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.pan_UnInstall.Controls.Add(this.btnCancel);
             this.pan_UnInstall.Controls.Add(this.btnUn);
-            this.pan_UnInstall.Controls.Add(this.rbtnUsercenter);
+            this.pan_UnInstall.Controls.Add(this.rbtnUninstall);
             this.pan_UnInstall.Controls.Add(this.rbtnUpdate);
             this.pan_UnInstall.Controls.Add(this.ckbShowPath);
             this.pan_UnInstall.Location = new System.Drawing.Point(4, 116);
@@ -174,18 +174,18 @@ namespace Insert
             this.btnUn.Types = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
             this.btnUn.Click += new System.EventHandler(this.btnUnClick);
             // 
-            // rbtnUsercenter
+            // rbtnUninstall
             // 
-            this.rbtnUsercenter.AutoSize = true;
-            this.rbtnUsercenter.BackColor = System.Drawing.Color.Transparent;
-            this.rbtnUsercenter.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.rbtnUsercenter.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(126)))), ((int)(((byte)(150)))));
-            this.rbtnUsercenter.Location = new System.Drawing.Point(37, 116);
-            this.rbtnUsercenter.Name = "rbtnUsercenter";
-            this.rbtnUsercenter.Size = new System.Drawing.Size(87, 24);
-            this.rbtnUsercenter.TabIndex = 9;
-            this.rbtnUsercenter.Text = "不再打开";
-            this.rbtnUsercenter.UseVisualStyleBackColor = false;
+            this.rbtnUninstall.AutoSize = true;
+            this.rbtnUninstall.BackColor = System.Drawing.Color.Transparent;
+            this.rbtnUninstall.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.rbtnUninstall.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(126)))), ((int)(((byte)(150)))));
+            this.rbtnUninstall.Location = new System.Drawing.Point(37, 116);
+            this.rbtnUninstall.Name = "rbtnUninstall";
+            this.rbtnUninstall.Size = new System.Drawing.Size(87, 24);
+            this.rbtnUninstall.TabIndex = 9;
+            this.rbtnUninstall.Text = "不再打开";
+            this.rbtnUninstall.UseVisualStyleBackColor = false;
             // 
             // rbtnUpdate
             // 

@@ -21,7 +21,7 @@ namespace Insert
     {
         string Info = "更新";
 
-        Font Fontobj;
+        Font infoFont;
 
         /// <summary>
         /// When true, the form closes as soon as it is shown and OnPaint draws nothing.
@@ -38,18 +38,18 @@ namespace Insert
             InitializeComponent();
 
             // An 18-point copy of the form font, used for the status line drawn in OnPaint.
-            Fontobj = new Font(this.Font.Name, 18, FontStyle.Regular);
+            infoFont = new Font(this.Font.Name, 18, FontStyle.Regular);
             // This replaces the designer's client size, so only the docked panels set the visible
             // layout.
             this.Size = new Size(500, 225);
 
             this.Text = Evraro.ProjectManage.Client.InstallInfo.ProductName + "更新";
             //主界面的图片，可以更改为自己的图片
-            Image ret = Evraro.ProjectManage.Client.UnInstallImage;
+            Image image = Evraro.ProjectManage.Client.UnInstallImage;
             // Falls back to the built-in animation when the client supplies no image.
-            if (ret is null)
-                ret = Properties.Resources.正在工作;
-            main = new AnimateImage(ret);
+            if (image is null)
+                image = Properties.Resources.正在工作;
+            main = new AnimateImage(image);
             main.OnFrameChanged += Main_OnFrameChanged;
 
             pan_process.Dock = DockStyle.Fill;
@@ -84,15 +84,15 @@ namespace Insert
         {
             // Every file under the startup folder and its subfolders is included. A file that
             // fails to delete is skipped silently and the loop goes on.
-            var ret = Directory.GetFiles(Application.StartupPath, "*", SearchOption.AllDirectories);
+            var files = Directory.GetFiles(Application.StartupPath, "*", SearchOption.AllDirectories);
             // Maximum is the file count, so Value = i + 1 reaches full on the last file. With no
             // files the loop does not run.
-            processCtl.Maximum = ret.Length;
-            for (int i = 0; i < ret.Length; i++)
+            processCtl.Maximum = files.Length;
+            for (int i = 0; i < files.Length; i++)
             {
                 try
                 {
-                    File.Delete(ret[i]);
+                    File.Delete(files[i]);
                 }
                 catch { }
                 processCtl.Value = i + 1;
@@ -145,19 +145,19 @@ namespace Insert
         {
             //关闭相关正在运行的process进程
             #region 方法1.3
-            string str = Evraro.ProjectManage.Client.MainFile;
+            string processName = Evraro.ProjectManage.Client.MainFile;
             // Drops the last four characters, e.g. "App.exe" -> "App", because GetProcessesByName
             // takes a name without its extension.
-            str = str.Substring(0, str.Length - 4);
+            processName = processName.Substring(0, processName.Length - 4);
             Process proCurrent = System.Diagnostics.Process.GetCurrentProcess();
-            Process[] p = System.Diagnostics.Process.GetProcessesByName(str);//获取指定的进程名   
-            foreach (Process pl in p)
+            Process[] processes = System.Diagnostics.Process.GetProcessesByName(processName);//获取指定的进程名   
+            foreach (Process process in processes)
             {
                 // Skips this process so the dialog does not end itself.
-                if(pl.Id == proCurrent.Id)
+                if(process.Id == proCurrent.Id)
                     continue;
-                pl.Kill(); // 关闭进程   
-                pl.Close();//处理为win32进程
+                process.Kill(); // 关闭进程   
+                process.Close();//处理为win32进程
             }
             #endregion
 
@@ -171,8 +171,8 @@ namespace Insert
 
                 // These handlers are attached before VerifyVer and Synchro, so progress and
                 // completion events reach this form.
-                Evraro.ProjectManage.Client.ProgressChanged += pro;
-                Evraro.ProjectManage.Client.SynchroFulfill += pro_Finish;
+                Evraro.ProjectManage.Client.ProgressChanged += OnProgressChanged;
+                Evraro.ProjectManage.Client.SynchroFulfill += OnSynchroFulfill;
 
                 Application.DoEvents();
 
@@ -190,8 +190,7 @@ namespace Insert
                     linkfiles.Add(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + "\\" + ins.ProductName + "\\" + ins.ProductName);
                     linkfiles.Add(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\" + ins.ProductName);
 
-                    string works = null;
-                    Deploy.CreateLink(Evraro.ProjectManage.Client.TargetFolder + Evraro.ProjectManage.Client.MainFile, works, ins.IconPath, 0, linkfiles.ToArray());
+                    Deploy.CreateLink(Evraro.ProjectManage.Client.TargetFolder + Evraro.ProjectManage.Client.MainFile, null, ins.IconPath, 0, linkfiles.ToArray());
 
                     //创建应用程序快捷入口
                     Deploy.CreateLink(
@@ -204,7 +203,7 @@ namespace Insert
                 else
                     Evraro.ProjectManage.Client.Synchro();
             }
-            else if (rbtnUsercenter.Checked)
+            else if (rbtnUninstall.Checked)
             {
                 Info = "正在工作环境...";
                 Invalidate();
@@ -228,7 +227,7 @@ namespace Insert
         /// Handler for Client.ProgressChanged. Maximum is set before Value, so the new value is not
         /// clamped to the previous maximum.
         /// </summary>
-        private void pro(int progress, int total)
+        private void OnProgressChanged(int progress, int total)
         {
             processCtl.Maximum = total;
             processCtl.Value = progress;
@@ -239,7 +238,7 @@ namespace Insert
         /// When isUpdate is true, only the finish panel is shown. Otherwise the shortcuts are
         /// recreated the same way as the no-sync path in btnUnClick.
         /// </summary>
-        private void pro_Finish(bool isUpdate)
+        private void OnSynchroFulfill(bool isUpdate)
         {
             if (isUpdate)
             {
@@ -258,9 +257,8 @@ namespace Insert
                 var linkfiles = new List<string>();
                 linkfiles.Add(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + "\\" + ins.ProductName + "\\" + ins.ProductName);
                 linkfiles.Add(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\" + ins.ProductName);
-                string works = null;
                 //创建快捷方式
-                Deploy.CreateLink(Evraro.ProjectManage.Client.TargetFolder + Evraro.ProjectManage.Client.MainFile, works, ins.IconPath, 0, linkfiles.ToArray());
+                Deploy.CreateLink(Evraro.ProjectManage.Client.TargetFolder + Evraro.ProjectManage.Client.MainFile, null, ins.IconPath, 0, linkfiles.ToArray());
             }
         }
 
@@ -280,7 +278,7 @@ namespace Insert
             }
             using (Brush brush = new SolidBrush(Color.FromArgb(49, 93, 145)))
             {
-                e.Graphics.DrawString(Info, Fontobj, brush, 45f, 12f);
+                e.Graphics.DrawString(Info, infoFont, brush, 45f, 12f);
             }
         }
 
@@ -321,7 +319,7 @@ namespace Insert
             // folder, and then deletes itself.
             string temporaryPath = Environment.GetFolderPath(Environment.SpecialFolder.Templates) + "\\Temporary.bat";
             //创建一个temporary.bat文件
-            if (rbtnUsercenter.Checked)
+            if (rbtnUninstall.Checked)
             {
                 StreamWriter writer = new StreamWriter(temporaryPath, false, System.Text.Encoding.Default);
                 writer.WriteLine("ping -n 3 127.0.0.1 > nul");//每秒执行一次ping命令,使主程序挂掉，删除文件夹
