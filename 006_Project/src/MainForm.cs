@@ -56,7 +56,7 @@ namespace Project
                 installinfo.UninstallPath = System.Windows.Forms.Application.ExecutablePath + " /u";
 
                 Deploy.CreateLink(System.Windows.Forms.Application.ExecutablePath, "/u", installinfo.IconPath, 1, new string[] { Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + "\\" + installinfo.ProductName + "\\" + "卸载" + installinfo.ProductName });
-                Deploy.RegionProduct(installinfo);
+                Deploy.RegisterProduct(installinfo);
 
                 File.Delete(System.Windows.Forms.Application.StartupPath + "\\" + "UnInstall.exe");
             }

@@ -252,14 +252,14 @@ namespace Evraro.Tests
         static void Forward()
         {
             BlockingQueue received = new BlockingQueue();
-            Client.Receiveed += (w, e) => received.Add(e.Mark + " " + Encoding.UTF8.GetString(e.Data));
+            Client.Received += (w, e) => received.Add(e.Mark + " " + Encoding.UTF8.GetString(e.Data));
             Assert.True(Client.Init(UpdateFixture.Key, Servers(), false));
 
             BlockingQueue other = new BlockingQueue();
             Evraro.Net.TcpClient line = new Evraro.Net.TcpClient();
             WorkBase work = null;
             line.ConnectChanged += (w, state) => { work = w; other.Add(state.ToString()); };
-            line.Receiveed += (w, e) => other.Add(e.Mark + " " + Encoding.UTF8.GetString(e.Data));
+            line.Received += (w, e) => other.Add(e.Mark + " " + Encoding.UTF8.GetString(e.Data));
             line.Connect(Servers(), 0);
             Assert.Equal("Connect", other.Take());
 

@@ -17,7 +17,7 @@ namespace Evraro.Tests
             info.Version = "2.1";
             info.HomeUrl = "http://home.example";
             info.UninstallPath = "C:\\App\\App.exe /u";
-            Deploy.RegionProduct(info);
+            Deploy.RegisterProduct(info);
 
             InstallInfo back = new InstallInfo(name);
             Deploy.GetInstallInfo(back);
@@ -26,7 +26,7 @@ namespace Evraro.Tests
             Assert.Equal("http://home.example", back.HomeUrl);
             Assert.Equal("C:\\App\\App.exe /u", back.UninstallPath);
 
-            Deploy.UnRegionProduct(name);
+            Deploy.UnregisterProduct(name);
             InstallInfo gone = new InstallInfo(name);
             Deploy.GetInstallInfo(gone);
             Assert.Null(gone.Version);

@@ -197,7 +197,7 @@ namespace Evraro.Tests
                     if (file.EndsWith(".dll") || file.EndsWith("Insert.exe")) File.Copy(file, Path.Combine(app, Path.GetFileName(file)));
                 InstallInfo info = new InstallInfo(UpdateFixture.Key);
                 info.Version = "1.0.0";
-                Deploy.RegionProduct(info);
+                Deploy.RegisterProduct(info);
                 Deploy.CreateLink(Path.Combine(app, "Insert.exe"), null, null, 0, "/快讯通/快讯通", Desktop);
 
                 using (Gui updater = new Gui(Path.Combine(app, "Insert.exe"), "/u"))

@@ -23,7 +23,7 @@ namespace Evraro.Tests
         }
 
         [Fact]
-        public void APacketReachesTheServerAndItsAnswerComesBackAsReceiveed()
+        public void APacketReachesTheServerAndItsAnswerComesBackAsReceived()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -31,7 +31,7 @@ namespace Evraro.Tests
             var received = new BlockingCollection<ReceiveData>();
             var client = new Evraro.Net.TcpClient();
             client.ConnectChanged += (work, state) => states.Add(state);
-            client.Receiveed += (work, e) => received.Add(e);
+            client.Received += (work, e) => received.Add(e);
             WorkBase line = null;
             client.ConnectChanged += (work, state) => line = work;
             try

@@ -176,7 +176,7 @@ namespace Insert
             // before registration and shortcut creation use it.
             install.IconPath = Client.TargetFolder + install.IconPath;
             install.UninstallPath = Client.TargetFolder + fileName + "_卸载.exe";
-            Deploy.RegionProduct(install);
+            Deploy.RegisterProduct(install);
             Application.DoEvents();
 
             // The main shortcut always goes to "StartMenu\<Product>\<Product>". The desktop

@@ -125,7 +125,7 @@ namespace Insert
         /// 反注册添加、删除中的卸载程序
         /// </summary>
         /// <param name="productNameEnglish"></param>
-        public static void UnRegionProduct(string productNameEnglish)
+        public static void UnregisterProduct(string productNameEnglish)
         {
             // 删除从添加或删除程序列表中删除此程序
             try
@@ -210,9 +210,9 @@ namespace Insert
                 Panel_to_Panel(pan_UnInstall, pan_process);
 
                 //②删除安装相关的注册表信息
-                Deploy.UnRegionProduct(Evraro.ProjectManage.Client.InstallInfo.Name);
+                Deploy.UnregisterProduct(Evraro.ProjectManage.Client.InstallInfo.Name);
 
-                UnRegionProduct(Evraro.ProjectManage.Client.InstallInfo.Name);
+                UnregisterProduct(Evraro.ProjectManage.Client.InstallInfo.Name);
                 //删除文件(所有的运行过程中，删除文件)
                 DelFile();
                 // The finish button is enabled only after file deletion has returned.

@@ -13,7 +13,7 @@ namespace Evraro.Net
 
         public event ConnectChangedEventHandler ConnectChanged;
         public event ReconnectedEventHandler Reconnected;
-        public event ReceiveedEventHandler Receiveed;
+        public event ReceivedEventHandler Received;
 
         /// <summary>
         /// 依次尝试连接服务端列表，结果由ConnectChanged通知
@@ -39,9 +39,9 @@ namespace Evraro.Net
             if (handler != null) handler(work);
         }
 
-        internal void OnReceiveed(WorkBase work, ReceiveData e)
+        internal void OnReceived(WorkBase work, ReceiveData e)
         {
-            ReceiveedEventHandler handler = Receiveed;
+            ReceivedEventHandler handler = Received;
             if (handler != null) handler(work, e);
         }
 

@@ -35,7 +35,7 @@ namespace Ax.Net
 
     public delegate void ConnectChangedEventHandler(WorkBase work, SocketState state);
     public delegate void ReconnectedEventHandler(WorkBase work);
-    public delegate void ReceiveedEventHandler(WorkBase work, ReceiveData e);
+    public delegate void ReceivedEventHandler(WorkBase work, ReceiveData e);
 
     /// <summary>
     /// 一条连接
@@ -136,7 +136,7 @@ namespace Ax.Net
                         data = new byte[length];
                         ReadExactly(socket, data);
                     }
-                    _owner.OnReceiveed(this, new ReceiveData(head[0], data));
+                    _owner.OnReceived(this, new ReceiveData(head[0], data));
                 }
             }
             catch (Exception) { }

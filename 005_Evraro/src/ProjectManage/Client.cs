@@ -48,7 +48,7 @@ namespace Evraro.ProjectManage
             _tcpClient = new Evraro.Net.TcpClient();
             _tcpClient.ConnectChanged += _client_ConnectChanged;
             _tcpClient.Reconnected += _client_Reconnected;
-            _tcpClient.Receiveed += _client_Receiveed;
+            _tcpClient.Received += _client_Received;
         }
 
         public Client() { }
@@ -220,12 +220,12 @@ namespace Evraro.ProjectManage
                     {
                         _client = (TcpWork)work;
 
-                        if (!_autoClose) _client.SendPacket(string.Empty, (byte)11, null);
+                        if (!_autoClose) _client.SendPacket(string.Empty, 11, null);
 
                     }
                     else _ConnectedServer();
 
-                    _client.SendPacket(string.Empty, 3, null);
+                    _client.SendPacket(string.Empty, (byte)EMark.InstInfo, null);
                     break;
                 case SocketState.Abnormal:
                     SyncSignal(1);
@@ -252,22 +252,22 @@ namespace Evraro.ProjectManage
         {
             if (InstallInfo.Version == null)
             {
-                _client.SendPacket(string.Empty, 3, null);
+                _client.SendPacket(string.Empty, (byte)EMark.InstInfo, null);
             }
             else
             {
-                if (!_autoClose) _client.SendPacket(string.Empty, (byte)11, null);
+                if (!_autoClose) _client.SendPacket(string.Empty, 11, null);
             }
         }
 
         /// <summary>
         /// 收到数据包
         /// </summary>
-        private static void _client_Receiveed(WorkBase work, ReceiveData e)
+        private static void _client_Received(WorkBase work, ReceiveData e)
         {
             if (e.Mark > 99)
             {
-                _RaiseReceiveed(work, e);
+                _RaiseReceived(work, e);
                 return;
             }
             _revBody = null;
@@ -461,7 +461,7 @@ namespace Evraro.ProjectManage
                         if (_exclude.Contains(tstr))
                         {
                             curIndex++;
-                            _sendOrPostCallback(syncFile, new int[] { curIndex, fileCount });
+                            _sendOrPostCallback(_progressChanged, new int[] { curIndex, fileCount });
                             continue;
                         }
                     }
@@ -470,7 +470,7 @@ namespace Evraro.ProjectManage
                     if (new FileInfo(TargetFolder + fi[0]).LastWriteTime >= DateTime.Parse(fi[1]))
                     {
                         curIndex++;
-                        _sendOrPostCallback(syncFile, new int[] { curIndex, fileCount });
+                        _sendOrPostCallback(_progressChanged, new int[] { curIndex, fileCount });
                         continue;
                     }
                 }
@@ -526,7 +526,7 @@ namespace Evraro.ProjectManage
                 }
 
                 curIndex++;
-                _sendOrPostCallback(syncFile, new int[] { curIndex, fileCount });
+                _sendOrPostCallback(_progressChanged, new int[] { curIndex, fileCount });
             }
             _sendOrPostCallback(_syncFulfill, false);
 
@@ -656,7 +656,7 @@ namespace Evraro.ProjectManage
             ProgressChanged(i, sum);
         }
 
-        private static void syncFile(object state)
+        private static void _progressChanged(object state)
         {
             int[] args = (int[])state;
             OnProgressChanged(args[0], args[1]);
@@ -692,11 +692,11 @@ namespace Evraro.ProjectManage
             Reboot();
         }
 
-        public static event ReceiveEventHandler Receiveed;
-        private static void _RaiseReceiveed(WorkBase work, ReceiveData e)
+        public static event ReceiveEventHandler Received;
+        private static void _RaiseReceived(WorkBase work, ReceiveData e)
         {
-            if (Receiveed == null) return;
-            Receiveed(work, e);
+            if (Received == null) return;
+            Received(work, e);
         }
 
         /// <summary>
@@ -711,12 +711,12 @@ namespace Evraro.ProjectManage
             _broadcastType = broadcastType;
 
             _installInfo = new InstallInfo(projectKey);
-            bool left = ConnectServer(serverList);
+            bool connected = ConnectServer(serverList);
 
             if (_autoClose) _Close();
 
             RegistryKey regKeys = Registry.CurrentUser.CreateSubKey(u.eg(333658016), RegistryKeyPermissionCheck.Default);
-            if (!left)
+            if (!connected)
             {
                 _client = null;
                 regKeys.DeleteValue(u.eg(333658005), false);
@@ -733,7 +733,7 @@ namespace Evraro.ProjectManage
             }
             regKeys.Close();
 
-            return left;
+            return connected;
         }
 
         /// <summary>
@@ -947,7 +947,7 @@ namespace Evraro.ProjectManage
                 {
                     InstallInfo.IconPath = oldDir + '\\' + InstallInfo.IconPath;
                     InstallInfo.UninstallPath = oldDir + u.eg(333658160);
-                    Deploy.RegionProduct(InstallInfo);
+                    Deploy.RegisterProduct(InstallInfo);
                 }
             }
 
@@ -998,11 +998,11 @@ namespace Evraro.ProjectManage
             if (_files == null)
             {
                 _getDebug = true;
-                bool tbool = _autoClose;
+                bool autoClose = _autoClose;
                 _autoClose = false;
-                bool tbool2 = VerifyVer();
-                _autoClose = tbool;
-                if (!tbool2)
+                bool changed = VerifyVer();
+                _autoClose = autoClose;
+                if (!changed)
                 {
                     OnSynchroFulfill(true);
                     if (_autoClose) _Close();
@@ -1032,9 +1032,7 @@ namespace Evraro.ProjectManage
 
             if (!rootFolder.EndsWith(u.eg(333657602))) rootFolder += u.eg(333657602);
 
-            int fd = rootFolder.Length;
-
-            if (!UploadDirectory(new DirectoryInfo(rootFolder), fd)) return false;
+            if (!UploadDirectory(new DirectoryInfo(rootFolder), rootFolder.Length)) return false;
 
             if (!_client.SendPacket(string.Empty, (byte)EMark.UploadEnd, Encoding.ASCII.GetBytes(projectKey), 1)) return false;
 
@@ -1044,26 +1042,26 @@ namespace Evraro.ProjectManage
             return true;
         }
 
-        private static bool UploadDirectory(DirectoryInfo dir, int rootLenght)
+        private static bool UploadDirectory(DirectoryInfo dir, int rootLength)
         {
             foreach (FileInfo fi in dir.GetFiles())
             {
-                if (!UploadFile(fi.FullName, rootLenght)) return false;
+                if (!UploadFile(fi.FullName, rootLength)) return false;
             }
             foreach (DirectoryInfo sd in dir.GetDirectories())
             {
-                if (!UploadDirectory(sd, rootLenght)) return false;
+                if (!UploadDirectory(sd, rootLength)) return false;
             }
             return true;
         }
 
-        private static bool UploadFile(string file, int rootLenght)
+        private static bool UploadFile(string file, int rootLength)
         {
             byte[] fileData = ReadFile(file);
             if (fileData.Length == 0) return true;
 
             FileInfo fi = new FileInfo(file);
-            if (!_client.SendPacket(string.Empty, (byte)EMark.UploadinAndEnd, Encoding.UTF8.GetBytes(file.Substring(rootLenght)))) return false;
+            if (!_client.SendPacket(string.Empty, (byte)EMark.UploadinAndEnd, Encoding.UTF8.GetBytes(file.Substring(rootLength)))) return false;
 
             SyncSignal(0);
             if (_revBody == null) return false;
@@ -1110,7 +1108,7 @@ namespace Evraro.ProjectManage
             _disposing = false;
             _tcpClient.ConnectChanged -= _client_ConnectChanged;
             _tcpClient.Reconnected -= _client_Reconnected;
-            _tcpClient.Receiveed -= _client_Receiveed;
+            _tcpClient.Received -= _client_Received;
 
             _tcpClient.Dispose();
             _client = null;

@@ -15,7 +15,7 @@ namespace Evraro.ProjectManage
         /// <summary>
         /// 在当前用户的卸载列表中注册产品
         /// </summary>
-        public static void RegionProduct(InstallInfo info)
+        public static void RegisterProduct(InstallInfo info)
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(UninstallKey + info.Name))
             {
@@ -48,7 +48,7 @@ namespace Evraro.ProjectManage
         /// <summary>
         /// 反注册产品
         /// </summary>
-        public static void UnRegionProduct(string name)
+        public static void UnregisterProduct(string name)
         {
             Registry.CurrentUser.DeleteSubKeyTree(UninstallKey + name, false);
         }
