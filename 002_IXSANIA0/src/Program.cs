@@ -1,9 +1,4 @@
-using global::System;
-using global::System.Collections.Generic;
-using global::System.Linq;
-
-using Ins = global::Insert;
-using Pro = global::Project;
+using System;
 
 namespace IXSANIA._0 {
     static class Program {
@@ -11,9 +6,9 @@ namespace IXSANIA._0 {
         static void Main(string[] args) {
             // Any argument at all goes to Insert; none opens Project instead.
             if (args.Length > 0)
-                Ins.Program.Main(args);
+                Insert.Program.Main(args);
             else
-                Pro.Program.Main();
+                Project.Program.Main();
         }
     }
 }

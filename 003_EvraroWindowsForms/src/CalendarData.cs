@@ -473,9 +473,9 @@ namespace Evraro.Windows.Forms
                                                                         effectPen.Dispose();
                                                                     }
 
-                                                                    using (Brush effectBursh = new SolidBrush(Color.FromArgb(242, 145, 73)))
+                                                                    using (Brush effectBrush = new SolidBrush(Color.FromArgb(242, 145, 73)))
                                                                     {
-                                                                        g.DrawString(item.Effect, EffectFont, effectBursh, effectRect, strFormat);
+                                                                        g.DrawString(item.Effect, EffectFont, effectBrush, effectRect, strFormat);
                                                                     }
                                                                     break;
                                                             }
